@@ -17,33 +17,33 @@ public partial class FullCountryView : ContentView
 	/// </summary>
 	private static double coef2 = 0.001;
 
-	public static readonly BindableProperty MetrixUnitProperty = BindableProperty.Create(nameof(MetrixUnit), typeof(Unit), typeof(CountryView), Unit.Metrix, BindingMode.OneWay);
+	public static readonly BindableProperty MetrixUnitProperty = BindableProperty.Create(nameof(MetrixUnit), typeof(Unit), typeof(FullCountryView), Unit.Metrix, BindingMode.OneWay);
 
-	public static readonly BindableProperty NameProperty = BindableProperty.Create(nameof(Name), typeof(string), typeof(CountryView), "", BindingMode.OneWay);
+	public static readonly BindableProperty NameProperty = BindableProperty.Create(nameof(Name), typeof(string), typeof(FullCountryView), "", BindingMode.OneWay);
 
 	/// <summary>
 	/// The coercion runs on every set, so each stored value is the incoming value times the factor
 	/// at that moment. Setting MetrixUnit after the values leaves them unscaled for the new unit.
 	/// </summary>
-	public static readonly BindableProperty LendthProperty = BindableProperty.Create(nameof(Lendth), typeof(double), typeof(CountryView), 0.0, BindingMode.OneWay, null, null, null,
+	public static readonly BindableProperty LendthProperty = BindableProperty.Create(nameof(Lendth), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef);
 
-	public static readonly BindableProperty TrailerHeightProperty = BindableProperty.Create(nameof(TrailerHeight), typeof(double), typeof(CountryView), 0.0, BindingMode.OneWay, null, null, null,
+	public static readonly BindableProperty TrailerHeightProperty = BindableProperty.Create(nameof(TrailerHeight), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef);
 
-	public static readonly BindableProperty FrontOverhangProperty = BindableProperty.Create(nameof(FrontOverhang), typeof(double), typeof(CountryView), 0.0, BindingMode.OneWay, null, null, null,
+	public static readonly BindableProperty FrontOverhangProperty = BindableProperty.Create(nameof(FrontOverhang), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef);
 
-	public static readonly BindableProperty MaxTrailerAxleLoadProperty = BindableProperty.Create(nameof(MaxTrailerAxleLoad), typeof(double), typeof(CountryView), 0.0, BindingMode.OneWay, null, null, null,
+	public static readonly BindableProperty MaxTrailerAxleLoadProperty = BindableProperty.Create(nameof(MaxTrailerAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef2);
 
-	public static readonly BindableProperty MaxTruckFrontAxleLoadProperty = BindableProperty.Create(nameof(MaxTruckFrontAxleLoad), typeof(double), typeof(CountryView), 0.0, BindingMode.OneWay, null, null, null,
+	public static readonly BindableProperty MaxTruckFrontAxleLoadProperty = BindableProperty.Create(nameof(MaxTruckFrontAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef2);
 
-	public static readonly BindableProperty MaxTruckRearAxleLoadProperty = BindableProperty.Create(nameof(MaxTruckRearAxleLoad), typeof(double), typeof(CountryView), 0.0, BindingMode.OneWay, null, null, null,
+	public static readonly BindableProperty MaxTruckRearAxleLoadProperty = BindableProperty.Create(nameof(MaxTruckRearAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef2);
 
-	public static readonly BindableProperty IsExternProperty = BindableProperty.Create(nameof(IsExtern), typeof(bool), typeof(CountryView), false, BindingMode.OneWay);
+	public static readonly BindableProperty IsExternProperty = BindableProperty.Create(nameof(IsExtern), typeof(bool), typeof(FullCountryView), false, BindingMode.OneWay);
 
 	internal Unit MetrixUnit
 	{

@@ -5,6 +5,7 @@ using SharedMauiLibrary;
 using SharedMauiLibrary.AppLogic.Messages;
 using SharedMauiLibrary.Resources.Localization;
 using SharedMauiLibrary.Services.Interfaces;
+using SettingsData = SharedMauiLibrary.SettingsData;
 
 namespace SelvoTia.Pages;
 

@@ -5,6 +5,9 @@ using SharedMauiLibrary.AppLogic.Enums;
 using SharedMauiLibrary.Services.Interfaces;
 using SharedMauiLibrary.ViewModels;
 using static SharedMauiLibrary.Extensions;
+using SelvoTia.Composition;
+using Microsoft.Maui.Controls.Shapes;
+using SettingsData = SharedMauiLibrary.SettingsData;
 
 namespace SelvoTia.Pages;
 
@@ -56,17 +59,24 @@ public partial class LoadingsPage : ContentPage
     {
         try
         {
+            InitializeComponent();
+
             LoadingsPageViewModel vm = new LoadingsPageViewModel(new LoadingConverter()) {
                     Notification = notification
             };
             BindingContext = _vm = vm;
-
-            InitializeComponent();
+            BindableLayout.SetItemTemplate(loadingsList, CreateLoadingTemplate());
         }
         catch (Exception ex)
         {
             DisplayAlert("Error", ex.Message, "Ok");
         }
+    }
+
+    private static DataTemplate CreateLoadingTemplate()
+    {
+        // Each CreateContent call builds a fresh LoadingView, so no instance is shared.
+        return new DataTemplate(() => new LoadingView());
     }
 
     private void SwipeView_SwipeEnded(object sender, SwipeEndedEventArgs e)

@@ -4,11 +4,15 @@ using SharedMauiLibrary.AppLogic.Enums;
 using SharedMauiLibrary.AppLogic.Messages;
 using SharedMauiLibrary.Resources.Localization;
 using SharedMauiLibrary.Services.Interfaces;
+using SharedMauiLibrary.SettingsData;
 using SharedMauiLibrary.ViewModels;
 
 namespace SelvoTia.Pages;
 public partial class SettingsPage : ContentPage
 {
+    private Switch checker;
+    private Label version;
+
     /// <summary>
     /// Languages missing from this map have no manual link; the view model gets only these entries.
     /// </summary>
@@ -48,7 +52,7 @@ public partial class SettingsPage : ContentPage
         // localization strings when the language changes.
         label.SetBinding(Label.TextProperty, $"{nameof(SettingsPageViewModel.LoacalizationStrings)}.{nameof(SettingsPageViewModel.LoacalizationStrings.Settings)}");
 
-        SetTitleView(this, label);
+        NavigationPage.SetTitleView(this, label);
     }
 
     public SettingsPage()
@@ -60,11 +64,135 @@ public partial class SettingsPage : ContentPage
         // The displayed version string is the app version with the current server appended.
         BindingContext = new SettingsPageViewModel(MANUAL_URLS, App.Version + Constans.GetServer());
 
+        this.SizeChanged += this.SettingsPage_SizeChanged;
+
+        this.checker.IsToggled = AppData.IsDarkTheme;
+
         WeakReferenceMessenger.Default.Register<LanguageChangeMessage>(this, async (s, sender) =>
         {
             // Runs again on every language change.
-            SetHasNavigationBar(this, true);
+            NavigationPage.SetHasNavigationBar(this, true);
         });
+    }
+
+    public SettingsPage(string action) : this()
+    {
+        if(action == "delete_account")
+        {
+            (BindingContext as SettingsPageViewModel)?.DeleteAccountCommand.Execute(this);
+        }
+    }
+
+    private void InitializeComponent()
+    {
+        VerticalStackLayout layout = new VerticalStackLayout { Padding = 20, Spacing = 10 };
+
+        layout.Add(CreateLabel("LoacalizationStrings.Company", true));
+        layout.Add(CreateLabel("Company"));
+
+        layout.Add(CreateTappable(TapGestureRecognizer_Tapped_1,
+            CreateLabel("LoacalizationStrings.RoadTrain", true),
+            CreateLabel("RoadTrain")));
+
+        layout.Add(CreateLabel("LoacalizationStrings.Vin", true));
+        layout.Add(CreateLabel("Vin"));
+        layout.Add(CreateLabel("CarCarrierNumber"));
+
+        layout.Add(CreateLabel("LoacalizationStrings.Phone", true));
+        layout.Add(CreateLabel("Phone"));
+
+        layout.Add(CreateTappable("ChangeLanguage",
+            CreateLabel("LoacalizationStrings.Language", true),
+            CreateLabel("LoacalizationStrings.LanguageValue")));
+
+        layout.Add(CreateTappable("OpenManualCommand",
+            CreateLabel("LoacalizationStrings.Manual", true)));
+
+        layout.Add(CreateTappable("OpenSupportEmailCommand",
+            CreateLabel("LoacalizationStrings.Support", true),
+            CreateLabel("SupportEmail")));
+
+        this.checker = new Switch();
+        this.checker.SetBinding(Switch.IsToggledProperty, new Binding("IsDarkTheme", BindingMode.TwoWay));
+        HorizontalStackLayout darkModeRow = new HorizontalStackLayout { Spacing = 8 };
+        darkModeRow.Add(CreateLabel("LoacalizationStrings.DarkMode", true));
+        darkModeRow.Add(this.checker);
+        layout.Add(darkModeRow);
+
+        layout.Add(CreateTappable(TapGestureRecognizer_Tapped,
+            CreateLabel("LoacalizationStrings.LogOut", true)));
+
+        layout.Add(CreateTappable("DeleteAccountCommand",
+            CreateLabel("LoacalizationStrings.DeleteAccount", true)));
+
+        this.version = CreateLabel("Version");
+        layout.Add(CreateTappable("ShowLogsCommand",
+            this.version,
+            CreateLabel("ConnectStatus")));
+
+        this.Content = new ScrollView { Content = layout };
+    }
+
+    private static Label CreateLabel(string path, bool isBold = false)
+    {
+        Label label = new Label { FontAttributes = isBold ? FontAttributes.Bold : FontAttributes.None };
+        label.SetBinding(Label.TextProperty, path);
+        return label;
+    }
+
+    private static View CreateTappable(string commandPath, params View[] children)
+    {
+        HorizontalStackLayout row = new HorizontalStackLayout { Spacing = 8 };
+        foreach (View child in children)
+        {
+            row.Add(child);
+        }
+
+        TapGestureRecognizer tap = new TapGestureRecognizer();
+        tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath);
+        row.GestureRecognizers.Add(tap);
+        return row;
+    }
+
+    private static View CreateTappable(EventHandler<TappedEventArgs> tapped, params View[] children)
+    {
+        HorizontalStackLayout row = new HorizontalStackLayout { Spacing = 8 };
+        foreach (View child in children)
+        {
+            row.Add(child);
+        }
+
+        TapGestureRecognizer tap = new TapGestureRecognizer();
+        tap.Tapped += tapped;
+        row.GestureRecognizers.Add(tap);
+        return row;
+    }
+
+    private void SettingsPage_SizeChanged(object? sender, EventArgs e)
+    {
+        double width = 0;
+        this.MaximumWidthRequest = 0;
+        this.version.MaximumWidthRequest = 0;
+
+        try
+        {
+            foreach (Element child in this.Content.GetVisualTreeDescendants())
+            {
+                if (child is Label)
+                {
+                    Label label = (Label)child;
+                    if (width < label.Width)
+                    {
+                        width = label.Width;
+                    }
+                }
+            }
+
+            this.MaximumWidthRequest = width > 0.0 ? (double)width : 0.0;
+        }
+        catch
+        {
+        }
     }
 
     private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)

@@ -66,9 +66,9 @@ namespace SelvoTia.Services
             return page.Answer;
         }
 
-        public Task SelectLanguage()
+        public async Task SelectLanguage()
         {
-            throw new NotImplementedException();
+            await MopupService.Instance.PushAsync(new SelectLanguagePopup(), true);
         }
     }
 }

@@ -1,4 +1,3 @@
-using SelvoTia.ComposInterfaces;
 using SelvoTia.Pages;
 using Microsoft.Maui.Controls;
 using SharedMauiLibrary.Services;

@@ -8,7 +8,6 @@ using Microsoft.Maui.Controls;
 using SharedMauiLibrary;
 using SharedMauiLibrary.AppLogic.DataTransferObjects;
 using SharedMauiLibrary.AppLogic.Models;
-using SharedMauiLibrary.AppLogic.StaticFunctions;
 using SharedMauiLibrary.Repositories;
 using SharedMauiLibrary.Services.Interfaces;
 using SharedMauiLibrary.SettingsData;

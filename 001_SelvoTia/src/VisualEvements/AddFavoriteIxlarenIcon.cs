@@ -3,6 +3,7 @@ using System.Windows.Input;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Graphics;
+using Path = Microsoft.Maui.Controls.Shapes.Path;
 
 namespace SelvoTia.VisualEvements
 {

@@ -1,4 +1,3 @@
-using SelvoTia.Extentions;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;

@@ -1,7 +1,6 @@
 using SharedMauiLibrary.AppLogic.Constants;
 using SharedMauiLibrary.AppLogic.DataTransferObjects;
 using SharedMauiLibrary.AppLogic.Enums;
-using SharedMauiLibrary.AppLogic.Extensions;
 using SharedMauiLibrary.AppLogic.Models;
 using SharedMauiLibrary.Services.Interfaces;
 using SharedMauiLibrary.ViewModels.ElemantViewModels;

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using SharedMauiLibrary.AppLogic.Enums;
 using SharedMauiLibrary.AppLogic.Models.Tables;
 using SharedMauiLibrary.Services.Language;
-using SharedMauiLibrary.AppLogic.Extensions;
 
 namespace SharedMauiLibrary.ViewModels
 {

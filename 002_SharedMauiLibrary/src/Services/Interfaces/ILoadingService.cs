@@ -4,7 +4,6 @@ using SharedMauiLibrary.AppLogic.Models;
 using SharedMauiLibrary.AppLogic.Models.CourierModels;
 using SharedMauiLibrary.AppLogic.Models.Tables;
 using SharedMauiLibrary.Services.Admin;
-using SharedMauiLibrary.Services.Questionnaire;
 using SharedMauiLibrary.ViewModels;
 using SharedMauiLibrary.ViewModels.ElemantViewModels;
 

@@ -1,4 +1,3 @@
-using SharedMauiLibrary.Services.Tracking;
 using SharedMauiLibrary.Services.Interfaces;
 using SharedMauiLibrary.ViewModels.ElemantViewModels;
 

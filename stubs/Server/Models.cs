@@ -1,0 +1,247 @@
+// Stand-in for the app's backend: the shapes of its seed data, requests and answers.
+namespace SelvoTia.Server;
+
+public class Seed
+{
+    public string TokenSecret { get; set; }
+    public List<Country> Countries { get; set; } = [];
+    public List<Mark> Marks { get; set; } = [];
+    public List<CarModel> Models { get; set; } = [];
+    public List<SeedModification> Modifications { get; set; } = [];
+    public List<Trailer> Trailers { get; set; } = [];
+    public List<CarCarrier> CarCarriers { get; set; } = [];
+    public List<Driver> Drivers { get; set; } = [];
+    public List<SeedLoading> Loadings { get; set; } = [];
+}
+
+public class Country
+{
+    public string Code { get; set; }
+    public string Name { get; set; }
+    public int MaxLength { get; set; }
+    public int MaxWidth { get; set; }
+    public int MaxHeight { get; set; }
+    public int MaxOverhang { get; set; }
+    public int MaxTrailerAxleLoad { get; set; }
+    public int MaxTruckFrontAxleLoad { get; set; }
+    public int MaxTruckRearAxleLoad { get; set; }
+}
+
+public class Mark
+{
+    public int Id { get; set; }
+    public string Name { get; set; }
+}
+
+public class CarModel
+{
+    public int Id { get; set; }
+    public int MarkId { get; set; }
+    public string Name { get; set; }
+}
+
+public class SeedModification
+{
+    public int Id { get; set; }
+    public int ModelId { get; set; }
+    public string Name { get; set; }
+    public string Years { get; set; }
+    public int Length { get; set; }
+    public int Height { get; set; }
+    public int Width { get; set; }
+    public int Weight { get; set; }
+}
+
+/// <summary>A modification as the reference-data endpoint sends it, with its mark and model.</summary>
+public class Modification
+{
+    public int Id { get; set; }
+    public int MarkId { get; set; }
+    public string Mark { get; set; }
+    public string Model { get; set; }
+    public string Name { get; set; }
+    public string Years { get; set; }
+    public int Length { get; set; }
+    public int Height { get; set; }
+    public int Width { get; set; }
+    public int Weight { get; set; }
+    public string FullName => $"{Mark} {Model} {Name}".Trim();
+}
+
+public class Trailer
+{
+    public int Id { get; set; }
+    public string Name { get; set; }
+    public string Vin { get; set; }
+    public string Number { get; set; }
+}
+
+public class CarCarrier
+{
+    public int Id { get; set; }
+    public string Number { get; set; }
+    public bool Active { get; set; }
+}
+
+public class Driver
+{
+    public int Id { get; set; }
+    public string Phone { get; set; }
+    public Dictionary<string, string> Names { get; set; } = [];
+    public string Company { get; set; }
+    public string RoadTrain { get; set; }
+    public string Vin { get; set; }
+    public int CarCarrierId { get; set; }
+    public int TrailerId { get; set; }
+    public string SupportEmail { get; set; }
+    public string Language { get; set; }
+    /// <summary>The language of the names the driver's data is sent with.</summary>
+    public string NamesLanguage { get; set; } = "en";
+}
+
+/// <summary>A loading of the seed: the route, trailer and cars it was made from.</summary>
+public class SeedLoading
+{
+    public int Id { get; set; }
+    public string Phone { get; set; }
+    /// <summary>current, history or prepared (made by the dispatcher, pushed later).</summary>
+    public string State { get; set; }
+    public DateTime DateOfAdd { get; set; }
+    public int TrailerId { get; set; }
+    public List<string> Countries { get; set; } = [];
+    public List<VehicleInput> Vehicles { get; set; } = [];
+}
+
+public class VehicleInput
+{
+    public int ModificationId { get; set; }
+    public int Count { get; set; }
+}
+
+public class DriverAnswer
+{
+    public int Id { get; set; }
+    public string Name { get; set; }
+    public string Phone { get; set; }
+    public string Company { get; set; }
+    public string RoadTrain { get; set; }
+    public string Vin { get; set; }
+    public string CarCarrierNumber { get; set; }
+    public int CarCarrierId { get; set; }
+    public int TrailerId { get; set; }
+    public string TrailerName { get; set; }
+    public string SupportEmail { get; set; }
+}
+
+public enum LoadingStatus { Calculating, Calculated, Error }
+
+public class RouteCountry
+{
+    public string Code { get; set; }
+    public string Name { get; set; }
+    public int MaxLength { get; set; }
+    public int MaxHeight { get; set; }
+    public int MaxOverhang { get; set; }
+    public int MaxTrailerAxleLoad { get; set; }
+    public int MaxTruckFrontAxleLoad { get; set; }
+    public int MaxTruckRearAxleLoad { get; set; }
+    public bool IsExtern { get; set; }
+}
+
+public class Vehicle
+{
+    public int ModificationId { get; set; }
+    public int Count { get; set; }
+    public string FullName { get; set; }
+    public int Length { get; set; }
+    public int Height { get; set; }
+    public int Weight { get; set; }
+}
+
+public class Loading
+{
+    public int Id { get; set; }
+    public int? ServerId { get; set; }
+    public DateTime DateOfAdd { get; set; }
+    public DateTime? SendToDriverDateTime { get; set; }
+    public List<RouteCountry> Countries { get; set; } = [];
+    public int MaxLength { get; set; }
+    public int MaxWidth { get; set; }
+    public int MaxHeight { get; set; }
+    public int MaxOverhang { get; set; }
+    public int MaxTrailerAxleLoad { get; set; }
+    public int MaxTruckFrontAxleLoad { get; set; }
+    public int MaxTruckRearAxleLoad { get; set; }
+    public int TrailerId { get; set; }
+    public string TrailerName { get; set; }
+    public List<Vehicle> Vehicles { get; set; } = [];
+    public string[] Svgs { get; set; } = [];
+    public LoadingStatus Status { get; set; }
+    public bool IsFromAdmin { get; set; }
+    public bool IsNewFromAdmin { get; set; }
+    public bool HasFeedback { get; set; }
+    public int? NewHeight { get; set; }
+}
+
+/// <summary>A new loading as the app sends it (NewLoadingModel), or a change to one (LoadingRefreshDto).</summary>
+public class LoadingRequest
+{
+    public List<RouteCountry> Countries { get; set; }
+    public int TrailerId { get; set; }
+    public string TrailerName { get; set; }
+    public int MaxLength { get; set; }
+    public int MaxHeight { get; set; }
+    public int MaxOverhang { get; set; }
+    public int MaxTrailerAxleLoad { get; set; }
+    public int MaxTruckFrontAxleLoad { get; set; }
+    public int MaxTruckRearAxleLoad { get; set; }
+    public List<VehicleInput> Vehicles { get; set; } = [];
+}
+
+public class LoadingsAnswer
+{
+    public Loading Current { get; set; }
+    public List<Loading> History { get; set; } = [];
+    /// <summary>Ids of the dispatcher's loadings already delivered to the device.</summary>
+    public List<int> Admin { get; set; } = [];
+}
+
+public record PhoneRequest(string Phone);
+public record LoginRequest(string Phone, string Code);
+public record TokenAnswer(string Token);
+public record LanguageRequest(string Language);
+public record NamesRequest(string LanguageCode);
+public record TrailerRequest(int TrailerId);
+
+public class SignUpRequest
+{
+    public string Name { get; set; }
+    public string Surname { get; set; }
+    public string Company { get; set; }
+    public string CompanyAddress { get; set; }
+    public string Email { get; set; }
+    public string Phone { get; set; }
+}
+
+public class Favorite
+{
+    public int LoadingId { get; set; }
+    public DateTime DateOfAdd { get; set; }
+}
+
+public class Feedback
+{
+    public int? LoadingId { get; set; }
+    public int Rating { get; set; }
+    public string Text { get; set; }
+    public string FileName { get; set; }
+    public string FileBase64 { get; set; }
+}
+
+public class ModelRequest
+{
+    public string Brand { get; set; }
+    public string Model { get; set; }
+    public int Year { get; set; }
+    public string Comment { get; set; }
+}
