@@ -27,6 +27,7 @@ public partial class App : Application
         var navigation = Extensions.Provider.GetService<INavigationService>();
         navigation.Initialize(Extensions.Provider.GetService<IAccountService>());
         navigation.NextPage();
+        Extensions.Provider.GetService<INotificationService>().Initalize();
     }
 
     /// <summary>

@@ -61,7 +61,7 @@ public sealed class HeadlessNavigationHandler : IViewHandler
     public IElement VirtualView { get; private set; }
     IView IViewHandler.VirtualView => VirtualView as IView;
     public object PlatformView => null;
-    public IMauiContext MauiContext { get; private set; }
+    public IMauiContext MauiContext { get; set; }
     public bool HasContainer { get; set; }
     public object ContainerView => null;
     public void SetMauiContext(IMauiContext c) => MauiContext = c;

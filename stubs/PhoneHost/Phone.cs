@@ -2,6 +2,7 @@
 using Stopwatch = System.Diagnostics.Stopwatch;
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel.Communication;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
 using Mopups.Services;
@@ -21,9 +22,11 @@ public sealed class Phone
     public MauiApp MauiApp { get; private set; }
     public Application App { get; private set; }
     public Window Window { get; private set; }
-    /// <summary>Everything the phone printed besides screens: launcher, e-mail, errors.</summary>
+    /// <summary>Everything the phone printed besides screens: launcher, e-mail, alerts, errors.</summary>
     public List<string> Log { get; } = new();
     readonly List<string> _notes = new();
+    readonly List<(AlertArguments Args, TaskCompletionSource<bool> Answer)> _alerts = new();
+    IMauiContext _mauiContext;
     readonly HeadlessSyncContext _context;
     readonly System.Runtime.CompilerServices.ConditionalWeakTable<WebView, WebViewSource> _loaded = new();
 
@@ -41,6 +44,7 @@ public sealed class Phone
     void Boot()
     {
         var d = Dispatcher;
+        while (MopupService.Instance.PopupStack.Count > 0) MopupService.Instance.PopAsync(false); // popups of an earlier app in this process
         DispatcherProvider.SetCurrent(new HeadlessDispatcherProvider(d));
         Install(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => !d.IsDispatchRequired), (Action<Action>)(a => d.Dispatch(a)));
         Install(typeof(Preferences), "SetDefault", new FakePreferences(Path.Combine(DataDir, "preferences.json")));
@@ -54,6 +58,10 @@ public sealed class Phone
         MauiApp = SelvoTia.MauiProgram.CreateMauiApp();
         App = (Application)MauiApp.Services.GetRequiredService<IApplication>();
         Window = (Window)((IApplication)App).CreateWindow(null);
+        // The platform's part of Page.DisplayAlert: MAUI's AlertManager takes this delegate from the window handler's services.
+        _mauiContext = new MauiContext(new ServiceCollection().AddKeyedSingleton<Func<Page, AlertArguments, Task<bool>>>(
+            "Microsoft.Maui.Controls.DisplayAlert", (_, _) => Alert).BuildServiceProvider());
+        Window.Handler = new HeadlessNavigationHandler { MauiContext = _mauiContext };
         AttachNavigation();
         ((IWindow)Window).Created();
         ((IWindow)Window).Activated();
@@ -104,7 +112,29 @@ public sealed class Phone
         try { a(); } finally { SynchronizationContext.SetSynchronizationContext(old); }
     }
 
-    ScreenText Render() { AttachNavigation(); var screen = new ScreenText(); screen.Page(Current()); Load(screen.Web); return screen; }
+    ScreenText Render()
+    {
+        AttachNavigation(); var screen = new ScreenText(); screen.Page(Current()); Load(screen.Web);
+        if (_alerts.Count == 0) return screen;
+        screen.Out.AppendLine(AlertLine(_alerts[0].Args));
+        screen.Taps.Clear();
+        foreach (var (text, yes) in new[] { (_alerts[0].Args.Accept, true), (_alerts[0].Args.Cancel, false) })
+            if (text != null) screen.Taps.Add(new(text, () => Answer(yes)));
+        return screen;
+    }
+
+    // An alert covers the screen until one of its buttons is tapped (or back = cancel).
+    Task<bool> Alert(Page page, AlertArguments a)
+    {
+        var answer = new TaskCompletionSource<bool>();
+        _alerts.Add((a, answer));
+        lock (_notes) Log.Add(AlertLine(a));
+        return answer.Task;
+    }
+
+    static string AlertLine(AlertArguments a) => $"[alert] {a.Title}: {a.Message} [{string.Join("/", new[] { a.Accept, a.Cancel }.Where(b => b != null))}]";
+
+    void Answer(bool yes) { var answer = _alerts[0].Answer; _alerts.RemoveAt(0); answer.SetResult(yes); }
 
     // The phone's web view: loads its source (raising Navigated, as the platform does) and runs the app's scripts by printing them.
     void Load(WebView web)
@@ -124,12 +154,12 @@ public sealed class Phone
     // The top popup, else the window's page.
     Page Current() => (Page)MopupService.Instance.PopupStack.LastOrDefault() ?? Window?.Page;
 
-    // Every NavigationPage gets a handler that acknowledges navigation, so OnNavigatedTo and friends fire.
+    // Every page gets a handler (NavigationPages': one that acknowledges navigation, so OnNavigatedTo and friends fire).
     void AttachNavigation()
     {
         void Attach(Page p)
         {
-            if (p is NavigationPage { Handler: null } np) np.Handler = new HeadlessNavigationHandler();
+            if (p.Handler == null) p.Handler = new HeadlessNavigationHandler { MauiContext = _mauiContext };
             IEnumerable<Page> children = p is NavigationPage n ? n.Navigation.NavigationStack : p is MultiPage<Page> mp ? mp.Children : [];
             foreach (var c in children.ToList()) Attach(c);
         }
@@ -177,10 +207,11 @@ public sealed class Phone
 
     static T Nth<T>(List<T> list, string n) => int.TryParse(n, out int i) && i >= 1 && i <= list.Count ? list[i - 1] : default;
 
-    // As on Android: a popup closes; else the window's page passes it down (TabbedPage → NavigationPage → its page), and an unhandled back pops.
+    // As on Android: an alert is cancelled, a popup closes; else the window's page passes it down (TabbedPage → NavigationPage → its page), and an unhandled back pops.
     string Back()
     {
-        if (MopupService.Instance.PopupStack.Count > 0) MopupService.Instance.PopAsync();
+        if (_alerts.Count > 0) Answer(false);
+        else if (MopupService.Instance.PopupStack.Count > 0) MopupService.Instance.PopAsync();
         else if (!Window.Page.SendBackButtonPressed()) return "(nothing to go back to: the phone would close the app)";
         return null;
     }

@@ -68,7 +68,7 @@ public sealed class ScreenText
         {
             case Label l:
                 var text = l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
-                if (!string.IsNullOrEmpty(text)) { Line(depth, text + marks); Taps.Add(new(text, act)); }
+                if (!string.IsNullOrEmpty(text)) { Line(depth, text + marks); Taps.Add(new(text + marks, act)); }
                 return;
             case Button b:
                 var name = !string.IsNullOrEmpty(b.Text) ? b.Text : Src(b.ImageSource) is string img ? $"<{img}>" : "";
@@ -161,6 +161,7 @@ public sealed class ScreenText
         if (v == null) return "";
         var marks = new List<string>();
         if (v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) marks.Add("tap");
+        if (v.AutomationId != null) marks.Add("id " + v.AutomationId);
         var dirs = v.GestureRecognizers.OfType<SwipeGestureRecognizer>().Select(s => s.Direction.ToString().ToLower()).ToList();
         if (dirs.Count > 0) marks.Add("swipe " + string.Join(",", dirs));
         if (v is SwipeView sv)

@@ -211,7 +211,7 @@ public partial class ModifyPage : ContentPage
             var entry = new Entry();
             Grid.SetColumn( entry, column );
             entry.SetAppThemeColor( Entry.TextColorProperty, Colors.Black, Colors.White );
-            entry.SetBinding( Entry.TextProperty, new Binding( path, BindingMode.TwoWay, converter ) );
+            entry.SetBinding( Entry.TextProperty, new Binding( path, BindingMode.TwoWay, converter, mask ) );
             entry.TextChanged += Entry_TextChanged;
             entry.Behaviors.Add( new MaskedBehavior { Mask = mask } );
             return entry;
@@ -289,7 +289,7 @@ public partial class ModifyPage : ContentPage
         weightsColumn.Children.Add( new Image { Source = "weigth", Style = imageStyle } );
 
         var weightsRow = CreateValuesRow();
-        weightsRow.Children.Add( CreateValueEntry( "Info.MaxTruckFrontAxleLoad", weigthConverter, "X.X", 0 ) );
+        weightsRow.Children.Add( CreateValueEntry( "Info.MaxTruckFrontAxleLoad", weigthConverter, "XX.X", 0 ) );
         weightsRow.Children.Add( CreateSeparator( 1 ) );
         weightsRow.Children.Add( CreateValueEntry( "Info.MaxTruckRearAxleLoad", weigthConverter, "XX.X", 2 ) );
         weightsRow.Children.Add( CreateSeparator( 3 ) );

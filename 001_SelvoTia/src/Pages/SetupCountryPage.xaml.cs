@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Messaging;
 using SelvoTia.Resources;
 using static SharedMauiLibrary.Extensions;
 using SharedMauiLibrary.Helpers;
@@ -16,6 +17,7 @@ public partial class SetupCountryPage : ContentPage
     {
         InitializeComponent();
         BindingContext = new SetupCountryPageViewModel(Provider.GetService<ILanguageChangeSevice>());
+        WeakReferenceMessenger.Default.Register<SharedMauiLibrary.AppLogic.Messages.LanguageChangeMessage>(this, (_, _) => InitializeComponent());
                         
     }
 

@@ -126,7 +126,8 @@ namespace SelvoTia.VisualEvements
             thirdOvalStartAngle += 2;
             canvasView.InvalidateSurface();
 
-            return isAnimating;
+            // A loader no longer in a window (its page left) stops turning.
+            return isAnimating = Window != null;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace SharedMauiLibrary.Converters
     /// <summary>
     /// Shows a whole-unit value (centimetres, kilograms) as text in units Coefficient times
     /// larger (metres with the default 100, tonnes with 1000), with "." as the decimal point the entry masks use, and reads the
-    /// typed text back.
+    /// typed text back. A mask given as the parameter ("XX.XX") sets the digits shown, so the text fits it.
     /// </summary>
     public class DimentionValueConverter : IValueConverter
     {
@@ -17,7 +17,7 @@ namespace SharedMauiLibrary.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var number = System.Convert.ToDouble(value, CultureInfo.InvariantCulture);
-            return number == 0 ? string.Empty : (number / Coefficient).ToString("0.0#", CultureInfo.InvariantCulture);
+            return number == 0 ? string.Empty : (number / Coefficient).ToString((parameter as string)?.Replace('X', '0') ?? "0.0#", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace SharedMauiLibrary.DatabaseModels
         public int Weight { get; set; }
     }
 
-    /// <summary>A country with its road limits (mm and kg).</summary>
+    /// <summary>A country with its road limits (cm and kg).</summary>
     [Table("Countries")]
     public class CountryTable
     {

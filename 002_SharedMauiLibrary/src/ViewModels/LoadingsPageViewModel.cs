@@ -53,7 +53,7 @@ namespace SharedMauiLibrary.ViewModels
 
         /// <summary>
         /// Fetches the driver's loadings from the server, then shows the chosen tab's loadings the
-        /// service holds: the driver's loading and the admin's on the current tab, the history on
+        /// service holds: the driver's loading on the current tab, the admin's and the history on
         /// the archive. Without a connection the held ones are shown.
         /// </summary>
         public async Task UpdateTabs()
@@ -68,8 +68,8 @@ namespace SharedMauiLibrary.ViewModels
             }
 
             var loadings = CurrentTab == CurrentLoadingTab.LoadingsArchive
-                ? _loadingService.HistoryLoadings
-                : _loadingService.AdminLoadings.Prepend(_loadingService.UserLoading).Where(l => l != null);
+                ? _loadingService.AdminLoadings.Concat(_loadingService.HistoryLoadings)
+                : new[] { _loadingService.UserLoading }.Where(l => l != null);
             Loadings = new ObservableCollection<ILoadingViewModel>(loadings.Select(_converter.Convert));
             SetCountryLabelWidth();
 

@@ -32,7 +32,8 @@ namespace SharedMauiLibrary.ViewModels.ElemantViewModels
             _loading = loadingDto;
 
             Id = loadingDto.Id;
-            MaxWidth = loadingDto.MaxWidth;
+            // The app calls the loading's long side its width, as the map's (w, h, o) and CountryListPage do.
+            MaxWidth = loadingDto.MaxLength;
             MaxHeight = loadingDto.MaxHeight;
             MaxOverhang = loadingDto.MaxOverhang;
             Countryes = string.Join(", ", loadingDto.Countries.Select(c => c.Name));
@@ -87,9 +88,9 @@ namespace SharedMauiLibrary.ViewModels.ElemantViewModels
         public string DimentionsLabel => SharedAppResource.OverallDimensions;
 
         /// <summary>
-        /// Length / height / overhang of the loading, in millimetres.
+        /// Length / height / overhang of the loading, kept in centimetres, shown in metres.
         /// </summary>
-        public string Dimentions => $"{_loading.MaxLength} / {MaxHeight} / {MaxOverhang} {SharedAppResource.Millimeters}";
+        public string Dimentions => $"{_loading.MaxLength / 100.0:F2} / {MaxHeight / 100.0:F2} / {MaxOverhang / 100.0:F2} m";
 
         public string TrailerName => string.IsNullOrEmpty(_loading.TrailerName) ? SharedAppResource.RoadTrain : _loading.TrailerName;
 
@@ -104,7 +105,7 @@ namespace SharedMauiLibrary.ViewModels.ElemantViewModels
 
         public bool IsBetterHeigth => _loading.NewHeight < MaxHeight;
 
-        public string NewHeigthString => IsNewHeigth ? $"{_loading.NewHeight} {SharedAppResource.Millimeters}" : string.Empty;
+        public string NewHeigthString => IsNewHeigth ? $"{_loading.NewHeight / 100.0:F2} m" : string.Empty;
 
         public string LoadingMessage => LoadingStatus switch
         {
