@@ -140,7 +140,13 @@ public partial class SettingsPage : ContentPage
         return label;
     }
 
-    private static View CreateTappable(string commandPath, params View[] children)
+    private static View CreateTappable(string commandPath, params View[] children) =>
+        CreateTappable(tap => tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath), children);
+
+    private static View CreateTappable(EventHandler<TappedEventArgs> tapped, params View[] children) =>
+        CreateTappable(tap => tap.Tapped += tapped, children);
+
+    private static View CreateTappable(Action<TapGestureRecognizer> setUp, params View[] children)
     {
         HorizontalStackLayout row = new HorizontalStackLayout { Spacing = 8 };
         foreach (View child in children)
@@ -149,21 +155,7 @@ public partial class SettingsPage : ContentPage
         }
 
         TapGestureRecognizer tap = new TapGestureRecognizer();
-        tap.SetBinding(TapGestureRecognizer.CommandProperty, commandPath);
-        row.GestureRecognizers.Add(tap);
-        return row;
-    }
-
-    private static View CreateTappable(EventHandler<TappedEventArgs> tapped, params View[] children)
-    {
-        HorizontalStackLayout row = new HorizontalStackLayout { Spacing = 8 };
-        foreach (View child in children)
-        {
-            row.Add(child);
-        }
-
-        TapGestureRecognizer tap = new TapGestureRecognizer();
-        tap.Tapped += tapped;
+        setUp(tap);
         row.GestureRecognizers.Add(tap);
         return row;
     }

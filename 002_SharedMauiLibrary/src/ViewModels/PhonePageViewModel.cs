@@ -1,11 +1,8 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Extensions.DependencyInjection;
 using Mopups.Pages;
-using Mopups.Services;
 using SharedMauiLibrary.AppLogic.Constants;
-using SharedMauiLibrary.AppLogic.Messages;
 using SharedMauiLibrary.Helpers;
 using SharedMauiLibrary.Services.Interfaces;
 using SharedMauiLibrary.ViewModels.Interfaces;
@@ -16,36 +13,14 @@ namespace SharedMauiLibrary.ViewModels
     /// Sign-in by phone: the country (flag, code, mask), the number, and the request of an SMS code.
     /// TCodePage is pushed when the server sent a code, TPopupPage lists the countries.
     /// </summary>
-    public partial class PhonePageViewModel<TCodePage, TPopupPage> : ObservableObject, IPhonePageViewModel
+    public partial class PhonePageViewModel<TCodePage, TPopupPage> : PhoneNumberViewModel<TPopupPage>, IPhonePageViewModel
         where TCodePage : Page, new()
         where TPopupPage : PopupPage, new()
     {
         private readonly INavigation _navigation;
 
         [ObservableProperty]
-        private string flag;
-
-        [ObservableProperty]
-        private string phoneCode;
-
-        [ObservableProperty]
-        private string number;
-
-        private string _inputMask;
-        public string InputMask
-        {
-            get => _inputMask;
-            private set => SetProperty(ref _inputMask, value);
-        }
-
-        [ObservableProperty]
         private bool isBtnEnabled;
-
-        [ObservableProperty]
-        private bool isPopupEnable = true;
-
-        [ObservableProperty]
-        private bool isValidNumber = true;
 
         [ObservableProperty]
         private bool isSignUpBtn;
@@ -89,43 +64,13 @@ namespace SharedMauiLibrary.ViewModels
         public PhonePageViewModel(INavigation navigation)
         {
             _navigation = navigation;
-
-            WeakReferenceMessenger.Default.Register<SelectPhoneCountryMessage>(this, (r, m) =>
-            {
-                Flag = m.FlagSvg;
-                PhoneCode = m.PhoneCode;
-                InputMask = PhoneCountries.Find(m.PhoneCode)?.InputMask;
-                Validate();
-            });
         }
-
-        partial void OnNumberChanged(string value) => Validate();
 
         /// <summary>
-        /// An empty number is not marked as wrong; the button needs all the mask's digits.
+        /// The button needs all the mask's digits.
         /// </summary>
-        private void Validate()
-        {
-            bool isComplete = ValidationHelper.IsCompletePhone(Number, InputMask);
-            IsValidNumber = string.IsNullOrEmpty(Number) || isComplete;
-            IsBtnEnabled = isComplete;
-        }
-
-        [RelayCommand]
-        private async Task OpenPopup()
-        {
-            if (!IsPopupEnable)
-            {
-                return;
-            }
-
-            IsPopupEnable = false;
-            await MopupService.Instance.PushAsync(new TPopupPage
-            {
-                BindingContext = new PopupCountryListViewModel(PhoneCountries.Countries)
-            });
-            IsPopupEnable = true;
-        }
+        protected override void OnPhoneNumberChanged() =>
+            IsBtnEnabled = ValidationHelper.IsCompletePhone(Number, InputMask);
 
         [RelayCommand]
         private async Task GetCode()

@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Extensions.DependencyInjection;
 using Mopups.Pages;
-using Mopups.Services;
 using SharedMauiLibrary.AppLogic.Constants;
 using SharedMauiLibrary.AppLogic.Messages;
 using SharedMauiLibrary.AppLogic.Models.ServerModels;
@@ -19,7 +18,7 @@ namespace SharedMauiLibrary.ViewModels
     /// on "Sign up"; a field is valid while it has no validation message. TPopupPage lists the
     /// phone countries, as on the phone page.
     /// </summary>
-    public partial class SignUpPageViewModel<TPopupPage> : ObservableObject, ISignUpPageViewModel
+    public partial class SignUpPageViewModel<TPopupPage> : PhoneNumberViewModel<TPopupPage>, ISignUpPageViewModel
         where TPopupPage : PopupPage, new()
     {
         [ObservableProperty]
@@ -36,28 +35,6 @@ namespace SharedMauiLibrary.ViewModels
 
         [ObservableProperty]
         private string email;
-
-        [ObservableProperty]
-        private string flag;
-
-        [ObservableProperty]
-        private string phoneCode;
-
-        [ObservableProperty]
-        private string number;
-
-        private string _inputMask;
-        public string InputMask
-        {
-            get => _inputMask;
-            private set => SetProperty(ref _inputMask, value);
-        }
-
-        [ObservableProperty]
-        private bool isPopupEnable = true;
-
-        [ObservableProperty]
-        private bool isValidNumber = true;
 
         [ObservableProperty]
         [NotifyPropertyChangedFor(nameof(IsNameValid))]
@@ -101,14 +78,6 @@ namespace SharedMauiLibrary.ViewModels
             PhoneCode = country.PhoneCode;
             InputMask = country.InputMask;
 
-            WeakReferenceMessenger.Default.Register<SelectPhoneCountryMessage>(this, (r, m) =>
-            {
-                Flag = m.FlagSvg;
-                PhoneCode = m.PhoneCode;
-                InputMask = PhoneCountries.Find(m.PhoneCode)?.InputMask;
-                ValidateNumber();
-            });
-
             // Shown messages are read again in the new language.
             WeakReferenceMessenger.Default.Register<LanguageChangeMessage>(this, (r, m) =>
             {
@@ -126,7 +95,6 @@ namespace SharedMauiLibrary.ViewModels
         partial void OnCompanyChanged(string value) => ValidateCompany();
         partial void OnCompanyAddressChanged(string value) => ValidateCompanyAddress();
         partial void OnEmailChanged(string value) => ValidateEmail();
-        partial void OnNumberChanged(string value) => ValidateNumber();
 
         private void ValidateName() =>
             NameValidationMessage = string.IsNullOrWhiteSpace(Name) ? SharedAppResource.NameValidation : null;
@@ -149,29 +117,12 @@ namespace SharedMauiLibrary.ViewModels
         /// <summary>
         /// As on the phone page, an empty number is not marked while typing; "Sign up" asks for it.
         /// </summary>
-        private void ValidateNumber()
+        protected override void OnPhoneNumberChanged()
         {
-            IsValidNumber = string.IsNullOrEmpty(Number) || ValidationHelper.IsCompletePhone(Number, InputMask);
             if (IsValidNumber && !string.IsNullOrEmpty(Number))
             {
                 PhoneValidationMessage = null;
             }
-        }
-
-        [RelayCommand]
-        private async Task OpenPopup()
-        {
-            if (!IsPopupEnable)
-            {
-                return;
-            }
-
-            IsPopupEnable = false;
-            await MopupService.Instance.PushAsync(new TPopupPage
-            {
-                BindingContext = new PopupCountryListViewModel(PhoneCountries.Countries)
-            });
-            IsPopupEnable = true;
         }
 
         [RelayCommand]

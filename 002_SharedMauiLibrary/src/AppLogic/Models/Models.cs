@@ -1,3 +1,4 @@
+using SharedMauiLibrary.AppLogic.DataTransferObjects;
 using SharedMauiLibrary.AppLogic.Enums;
 
 namespace SharedMauiLibrary.AppLogic.Models
@@ -85,18 +86,8 @@ namespace SharedMauiLibrary.AppLogic.Models
     /// <summary>
     /// The loading being created, as it is sent to the server.
     /// </summary>
-    public class NewLoadingModel
+    public class NewLoadingModel : NewLoadingDto
     {
         public int Id { get; set; }
-        public CountryLoadingModel[] Countries { get; set; } = [];
-        public int TrailerId { get; set; }
-        public string TrailerName { get; set; }
-        public int MaxLength { get; set; }
-        public int MaxHeight { get; set; }
-        public int MaxOverhang { get; set; }
-        public int MaxTrailerAxleLoad { get; set; }
-        public int MaxTruckFrontAxleLoad { get; set; }
-        public int MaxTruckRearAxleLoad { get; set; }
-        public List<VehicleModel> Vehicles { get; set; } = [];
     }
 }
