@@ -24,7 +24,7 @@ public static class MauiProgram
             .ConfigureMopups()
             .UseSkiaSharp();
 #if ANDROID
-        builder.ConfigureMauiHandlers(handlers =>
+        builder.UseMauiCompatibility().ConfigureMauiHandlers(handlers =>
             handlers.AddCompatibilityRenderer(typeof(Pages.MainPage), typeof(Platforms.Android.Renderers.HidebleTabbedPageRenderer)));
 #endif
 

@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.Net.Http;
+using System.Net.Http.Json;
+using SharedMauiLibrary.ApiService.ApiServiceHelpers;
 using PhoneHost;
 
 namespace SelvoTia.Tests;
@@ -50,6 +52,25 @@ public sealed class AppFixture : IDisposable
 
     /// <summary>A phone with a fresh install.</summary>
     public Phone NewPhone() => Phone.Start(Directory.CreateTempSubdirectory("phone").FullName);
+
+    /// <summary>A fresh install signed in as the seed driver, on the language page (download: true → on Home).</summary>
+    public Phone SignIn(bool download = true)
+    {
+        var phone = NewPhone();
+        foreach (var step in new[] { "tap Get started", "type 1 60000001", "tap Get code" }) phone.Do(step);
+        phone.Do("type 1 " + LastCode("+37060000001"));
+        phone.Do("tap Continue");
+        if (download) phone.Do("tap Continue");
+        return phone;
+    }
+
+    /// <summary>A request to the server with the session of the phone started last.</summary>
+    public HttpResponseMessage AsDriver(HttpMethod method, string route, object body = null)
+    {
+        var request = new HttpRequestMessage(method, route) { Content = body == null ? null : JsonContent.Create(body) };
+        request.Headers.Authorization = new("Bearer", Preferences.Get(ApiClient.TokenKey, ""));
+        return Http.Send(request);
+    }
 
     public void Dispose() { _server.Kill(true); Http.Dispose(); }
 }

@@ -15,7 +15,7 @@ public class DownloadTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void ShowsEachPartThenHomeAndStoresTheServersReferenceData()
     {
-        var phone = HomeTests.SignIn(app, download: false);
+        var phone = app.SignIn(download: false);
         var labels = new List<string>();
         void Show<T>() where T : class => WeakReferenceMessenger.Default.Register<T>(labels, (_, _) => phone.Dispatcher.Post(() =>
             labels.Add(((phone.Window.Page as NavigationPage)?.CurrentPage as ContentPage)?.FindByName<Label>("WaitMessageLabel").Text)));
@@ -26,14 +26,14 @@ public class DownloadTests(AppFixture app) : IClassFixture<AppFixture>
 
         using var db = new SQLiteConnection(Path.Combine(phone.DataDir, "appdata", "reference.db3"));
         foreach (var (table, key) in new[] { ("marks", "id"), ("modifications", "id"), ("countries", "code") })
-            Assert.Equal(JsonDocument.Parse(HomeTests.AsDriver(app, HttpMethod.Get, "api/reference/" + table).Content.ReadAsStream())
+            Assert.Equal(JsonDocument.Parse(app.AsDriver(HttpMethod.Get, "api/reference/" + table).Content.ReadAsStream())
                 .RootElement.EnumerateArray().Select(e => e.GetProperty(key).ToString()).Order(StringComparer.Ordinal), db.QueryScalars<string>($"SELECT CAST({key} AS TEXT) FROM {table} ORDER BY 1"));
     }
 
     [Fact]
     public void UnreachableServerKeepsTheFlagTellsTheUserAndTheNextStartTriesAgain()
     {
-        var phone = HomeTests.SignIn(app, download: false);
+        var phone = app.SignIn(download: false);
         var cut = new object();
         WeakReferenceMessenger.Default.Register<InsertingMarksStartMessage>(cut, (_, _) => Environment.SetEnvironmentVariable("SELVOTIA_SERVER", "http://127.0.0.1:1"));
         try { Assert.Contains(SharedAppResource.NoInternet, phone.Do("tap Continue")); }

@@ -5,7 +5,7 @@ public class FeedbackTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void ContactUsSendsTheCommentAndFileOnlyWithAComment()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         var file = Path.Combine(phone.DataDir, "shot.png");
         File.WriteAllBytes(file, new byte[10]);
         phone.Do("tabs Contact");

@@ -7,7 +7,7 @@ public class LoadingCardTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void FavouriteIsKeptAfterARestart()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         Assert.Contains("<fav_active>", phone.Do("tap fav_dissable"));
         Assert.Contains("\"favorites\":[{\"loadingId\":101", app.State());
         Assert.Contains("<fav_active>", Phone.Start(phone.DataDir).Screen());
@@ -16,7 +16,7 @@ public class LoadingCardTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void CountriesShowTheirLimitsAndTheLoadingsMaximaReadOnly()
     {
-        var screen = HomeTests.SignIn(app).Do("tap Lithuania, Poland");
+        var screen = app.SignIn().Do("tap Lithuania, Poland");
         Assert.Contains("4. Netherlands | [image <len_dim>] | 20.75 | [image <h_dim>] | 4.00 | [image <wid_dim>] | 1.75 | [image <weigth>] | 10.0 / 11.5 / 10.0", screen);
         Assert.Contains("[entry 1]  = 20.75 (disabled)", screen);
         Assert.Contains("[entry 6]  = 8.0 (disabled)", screen);
@@ -25,7 +25,7 @@ public class LoadingCardTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void SchemeShowsTheDrawingsAndTheTrailer()
     {
-        var screen = HomeTests.SignIn(app).Do("tap Scheme");
+        var screen = app.SignIn().Do("tap Scheme");
         Assert.Contains("== ShowShemePage", screen);
         Assert.Contains("Lohr Eurolohr 1.21", screen);
         Assert.Contains("3. [FreakySvgImageView", screen);
@@ -34,7 +34,7 @@ public class LoadingCardTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void ModifiedCountAndHeightAreStoredWithTheOtherLimitsIntact()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         phone.Do("tap Change parameters");
         phone.Do("type 2 3.95");
         phone.Do("tap step_up");
@@ -47,7 +47,7 @@ public class LoadingCardTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void AddingAModelWarnsWithoutNetworkAndAtTheModelCap()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         phone.Do("tap Change parameters");
         phone.Do("offline");
         Assert.Contains("[alert] Warning: No internet connection", phone.Do("tap Select car"));
@@ -62,7 +62,7 @@ public class LoadingCardTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void FeedbackOnALoadingIsStored()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         Assert.Contains("Do you like this loading?", phone.Do("tap feedback_ligth"));
         phone.Do("tap Star4");
         phone.Do("type 1 Good scheme");

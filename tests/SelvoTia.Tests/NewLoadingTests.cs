@@ -7,7 +7,7 @@ public class NewLoadingTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void MapGivesTheRouteAndItsStrictestLimitsEditableOnTheCountryList()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         phone.Do("tap New loading");
         Assert.Contains("Select country", phone.Do("tap Continue"));
         phone.Do("tap Ok");
@@ -24,7 +24,7 @@ public class NewLoadingTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void BuildsALoadingOfTwoModelsShownOnHomeAndStored()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         phone.Do("tap New loading");
         phone.Do("web InvokeAction LT,PL,DE");
         phone.Do("tap Continue");
@@ -50,7 +50,7 @@ public class NewLoadingTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void ModelRequestIsCheckedThenStored()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         foreach (var step in new[] { "tap New loading", "web InvokeAction LT", "tap Continue", "tap Select car", "tap Request a new model" })
             phone.Do(step);
         phone.Do("type 2 Niva");

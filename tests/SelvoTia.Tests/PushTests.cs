@@ -9,7 +9,7 @@ public class PushTests(AppFixture app) : IClassFixture<AppFixture>
     [Fact]
     public void APushedLoadingShowsOnceAsNewOnTheArchiveAfterARestart()
     {
-        var phone = Phone.Start(HomeTests.SignIn(app).DataDir);
+        var phone = Phone.Start(app.SignIn().DataDir);
         for (int i = 0; i < 2; i++)
         {
             Assert.Contains("[push] delivered loadingId=201", phone.Do("push loadingId=201"));

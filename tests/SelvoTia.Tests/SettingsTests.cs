@@ -27,7 +27,7 @@ public class SettingsTests(AppFixture app) : IClassFixture<AppFixture>
 
     Phone AtSettings()
     {
-        var phone = HomeTests.SignIn(app);
+        var phone = app.SignIn();
         phone.Do("tabs Settings");
         return phone;
     }
