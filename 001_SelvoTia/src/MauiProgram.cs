@@ -22,7 +22,13 @@ public static class MauiProgram
             .UseMauiApp<App>()
             .UseMauiCommunityToolkit()
             .ConfigureMopups()
-            .UseSkiaSharp();
+            .UseSkiaSharp()
+            .ConfigureFonts(fonts =>
+            {
+                fonts.AddFont("Inter-Regular.otf", "InterRegular");
+                fonts.AddFont("Inter-Medium.otf", "InterMedium");
+                fonts.AddFont("Inter-SemiBold.otf", "InterSemiBold");
+            });
 #if ANDROID
         builder.UseMauiCompatibility().ConfigureMauiHandlers(handlers =>
             handlers.AddCompatibilityRenderer(typeof(Pages.MainPage), typeof(Platforms.Android.Renderers.HidebleTabbedPageRenderer)));
