@@ -110,6 +110,8 @@ public class SeedLoading
     public int TrailerId { get; set; }
     public List<string> Countries { get; set; } = [];
     public List<VehicleInput> Vehicles { get; set; } = [];
+    /// <summary>The height the scheme came out with, where it differs from the route's maximum (cm).</summary>
+    public int? NewHeight { get; set; }
 }
 
 public class VehicleInput

@@ -70,6 +70,7 @@ public class Store
             var (loading, error) = Calculate(request, l.Id);
             if (error != null) throw new InvalidDataException($"seed loading {l.Id}: {error}");
             loading.DateOfAdd = l.DateOfAdd;
+            loading.NewHeight = l.NewHeight;
             var state = _drivers[l.Phone];
             switch (l.State)
             {

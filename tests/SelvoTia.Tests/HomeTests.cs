@@ -22,5 +22,6 @@ public class HomeTests(AppFixture app) : IClassFixture<AppFixture>
         foreach (var route in new[] { "Lithuania, Poland, Germany, Netherlands", "Germany, Poland, Lithuania", "Belgium, France, Spain" })
             Assert.Contains(route, archive);
         Assert.DoesNotContain("Italy", archive);
+        Assert.Contains("3.95 m", archive);
     }
 }
