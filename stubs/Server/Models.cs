@@ -1,4 +1,9 @@
-// Stand-in for the app's backend: the shapes of its seed data, requests and answers.
+// Stand-in for the app's backend: the shapes of its seed data, stored state and the answers the app has no class for;
+// what goes over the wire otherwise is the shared library's own classes (compiled in, see Server.csproj).
+using SharedMauiLibrary.AppLogic.DataTransferObjects;
+using SharedMauiLibrary.AppLogic.Models;
+using SharedMauiLibrary.AppLogic.Models.ServerModels;
+
 namespace SelvoTia.Server;
 
 public class Seed
@@ -8,7 +13,7 @@ public class Seed
     public List<Mark> Marks { get; set; } = [];
     public List<CarModel> Models { get; set; } = [];
     public List<SeedModification> Modifications { get; set; } = [];
-    public List<Trailer> Trailers { get; set; } = [];
+    public List<FleetTrailerModel> Trailers { get; set; } = [];
     public List<CarCarrier> CarCarriers { get; set; } = [];
     public List<Driver> Drivers { get; set; } = [];
     public List<SeedLoading> Loadings { get; set; } = [];
@@ -68,14 +73,6 @@ public class Modification
     public string FullName => $"{Mark} {Model} {Name}".Trim();
 }
 
-public class Trailer
-{
-    public int Id { get; set; }
-    public string Name { get; set; }
-    public string Vin { get; set; }
-    public string Number { get; set; }
-}
-
 public class CarCarrier
 {
     public int Id { get; set; }
@@ -109,101 +106,15 @@ public class SeedLoading
     public DateTime DateOfAdd { get; set; }
     public int TrailerId { get; set; }
     public List<string> Countries { get; set; } = [];
-    public List<VehicleInput> Vehicles { get; set; } = [];
+    public List<VehicleModel> Vehicles { get; set; } = [];
     /// <summary>The height the scheme came out with, where it differs from the route's maximum (cm).</summary>
     public int? NewHeight { get; set; }
 }
 
-public class VehicleInput
-{
-    public int ModificationId { get; set; }
-    public int Count { get; set; }
-}
-
-public class DriverAnswer
-{
-    public int Id { get; set; }
-    public string Name { get; set; }
-    public string Phone { get; set; }
-    public string Company { get; set; }
-    public string RoadTrain { get; set; }
-    public string Vin { get; set; }
-    public string CarCarrierNumber { get; set; }
-    public int CarCarrierId { get; set; }
-    public int TrailerId { get; set; }
-    public string TrailerName { get; set; }
-    public string SupportEmail { get; set; }
-}
-
-public enum LoadingStatus { Calculating, Calculated, Error }
-
-public class RouteCountry
-{
-    public string Code { get; set; }
-    public string Name { get; set; }
-    public int MaxLength { get; set; }
-    public int MaxHeight { get; set; }
-    public int MaxOverhang { get; set; }
-    public int MaxTrailerAxleLoad { get; set; }
-    public int MaxTruckFrontAxleLoad { get; set; }
-    public int MaxTruckRearAxleLoad { get; set; }
-    public bool IsExtern { get; set; }
-}
-
-public class Vehicle
-{
-    public int ModificationId { get; set; }
-    public int Count { get; set; }
-    public string FullName { get; set; }
-    public int Length { get; set; }
-    public int Height { get; set; }
-    public int Weight { get; set; }
-}
-
-public class Loading
-{
-    public int Id { get; set; }
-    public int? ServerId { get; set; }
-    public DateTime DateOfAdd { get; set; }
-    public DateTime? SendToDriverDateTime { get; set; }
-    public List<RouteCountry> Countries { get; set; } = [];
-    public int MaxLength { get; set; }
-    public int MaxWidth { get; set; }
-    public int MaxHeight { get; set; }
-    public int MaxOverhang { get; set; }
-    public int MaxTrailerAxleLoad { get; set; }
-    public int MaxTruckFrontAxleLoad { get; set; }
-    public int MaxTruckRearAxleLoad { get; set; }
-    public int TrailerId { get; set; }
-    public string TrailerName { get; set; }
-    public List<Vehicle> Vehicles { get; set; } = [];
-    public string[] Svgs { get; set; } = [];
-    public LoadingStatus Status { get; set; }
-    public bool IsFromAdmin { get; set; }
-    public bool IsNewFromAdmin { get; set; }
-    public bool HasFeedback { get; set; }
-    public int? NewHeight { get; set; }
-}
-
-/// <summary>A new loading as the app sends it (NewLoadingModel), or a change to one (LoadingRefreshDto).</summary>
-public class LoadingRequest
-{
-    public List<RouteCountry> Countries { get; set; }
-    public int TrailerId { get; set; }
-    public string TrailerName { get; set; }
-    public int MaxLength { get; set; }
-    public int MaxHeight { get; set; }
-    public int MaxOverhang { get; set; }
-    public int MaxTrailerAxleLoad { get; set; }
-    public int MaxTruckFrontAxleLoad { get; set; }
-    public int MaxTruckRearAxleLoad { get; set; }
-    public List<VehicleInput> Vehicles { get; set; } = [];
-}
-
 public class LoadingsAnswer
 {
-    public Loading Current { get; set; }
-    public List<Loading> History { get; set; } = [];
+    public LoadingDto Current { get; set; }
+    public List<LoadingDto> History { get; set; } = [];
     /// <summary>Ids of the dispatcher's loadings already delivered to the device.</summary>
     public List<int> Admin { get; set; } = [];
 }
@@ -214,36 +125,3 @@ public record TokenAnswer(string Token);
 public record LanguageRequest(string Language);
 public record NamesRequest(string LanguageCode);
 public record TrailerRequest(int TrailerId);
-
-public class SignUpRequest
-{
-    public string Name { get; set; }
-    public string Surname { get; set; }
-    public string Company { get; set; }
-    public string CompanyAddress { get; set; }
-    public string Email { get; set; }
-    public string Phone { get; set; }
-}
-
-public class Favorite
-{
-    public int LoadingId { get; set; }
-    public DateTime DateOfAdd { get; set; }
-}
-
-public class Feedback
-{
-    public int? LoadingId { get; set; }
-    public int Rating { get; set; }
-    public string Text { get; set; }
-    public string FileName { get; set; }
-    public string FileBase64 { get; set; }
-}
-
-public class ModelRequest
-{
-    public string Brand { get; set; }
-    public string Model { get; set; }
-    public int Year { get; set; }
-    public string Comment { get; set; }
-}

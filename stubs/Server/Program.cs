@@ -2,6 +2,8 @@
 // Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5123   (or a bare port: -- 5123)
 using System.Text.Json.Serialization;
 using SelvoTia.Server;
+using SharedMauiLibrary.AppLogic.DataTransferObjects;
+using SharedMauiLibrary.AppLogic.Models.ServerModels;
 
 var port = args.FirstOrDefault(a => int.TryParse(a, out _));
 var seedArg = Array.IndexOf(args, "--seed");
@@ -25,7 +27,7 @@ account.MapPost("/code", (PhoneRequest r) =>
     store.IssueCode(r.Phone) ? Results.Ok(new { known = true }) : Results.NotFound(new { known = false }));
 account.MapPost("/login", (LoginRequest r) =>
     store.Login(r.Phone, r.Code) is { } token ? Results.Ok(new TokenAnswer(token)) : Results.Unauthorized());
-account.MapPost("/signup", (SignUpRequest r) =>
+account.MapPost("/signup", (SignUpModel r) =>
 {
     var (errors, status) = store.SignUp(r);
     return errors == null ? Results.Ok(new { accepted = true }) : Results.Json(new { errors }, statusCode: (int)status);
@@ -70,16 +72,16 @@ api.MapGet("/reference/svgs", (string ids) =>
 {
     var wanted = (ids ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToHashSet();
     return store.Modifications.Where(m => wanted.Count == 0 || wanted.Contains(m.Id))
-        .Select(m => new { modificationId = m.Id, svg = Store.ModificationSvg(m) });
+        .Select(m => new ModificationSvgModel { ModificationId = m.Id, Svg = Store.ModificationSvg(m) });
 });
 
 api.MapGet("/loadings", (HttpContext c) => store.Loadings(Me(c)));
-api.MapPost("/loadings", (HttpContext c, LoadingRequest r) =>
+api.MapPost("/loadings", (HttpContext c, NewLoadingDto r) =>
 {
     var (loading, error) = store.Create(Me(c), r);
     return loading != null ? Results.Ok(loading) : Results.BadRequest(new { error });
 });
-api.MapPut("/loadings/{id:int}", (HttpContext c, int id, LoadingRequest r) =>
+api.MapPut("/loadings/{id:int}", (HttpContext c, int id, LoadingRefreshDto r) =>
 {
     var (loading, error) = store.Modify(Me(c), id, r);
     return loading != null ? Results.Ok(loading) : error != null ? Results.BadRequest(new { error }) : Results.NotFound();
@@ -88,19 +90,19 @@ api.MapGet("/loadings/admin/{id:int}", (HttpContext c, int id) =>
     store.AdminLoading(Me(c), id) is { } loading ? Results.Ok(loading) : Results.NotFound());
 
 api.MapGet("/favorites", (HttpContext c) => store.Favorites(Me(c)));
-api.MapPut("/favorites", (HttpContext c, List<Favorite> favorites) =>
+api.MapPut("/favorites", (HttpContext c, List<FavoriteLoadingModel> favorites) =>
 {
     store.SetFavorites(Me(c), favorites);
     return Results.NoContent();
 });
 
-api.MapPost("/feedback", (HttpContext c, Feedback f) =>
+api.MapPost("/feedback", (HttpContext c, FeedbackModel f) =>
 {
     if (f.Rating is < 0 or > 5 || string.IsNullOrWhiteSpace(f.Text)) return Results.BadRequest();
     store.AddFeedback(Me(c), f);
     return Results.NoContent();
 });
-api.MapPost("/model-requests", (HttpContext c, ModelRequest r) =>
+api.MapPost("/model-requests", (HttpContext c, SendModelRequestModel r) =>
 {
     if (string.IsNullOrWhiteSpace(r.Brand) || string.IsNullOrWhiteSpace(r.Model) || r.Year < 1900 || r.Year > DateTime.Now.Year + 1)
         return Results.BadRequest();

@@ -4,6 +4,11 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using SharedMauiLibrary.AppLogic.DataTransferObjects;
+using SharedMauiLibrary.AppLogic.Enums;
+using SharedMauiLibrary.AppLogic.Models;
+using SharedMauiLibrary.AppLogic.Models.CourierModels;
+using SharedMauiLibrary.AppLogic.Models.ServerModels;
 
 namespace SelvoTia.Server;
 
@@ -11,14 +16,14 @@ namespace SelvoTia.Server;
 public class DriverState
 {
     public Driver Driver { get; set; }
-    public Loading Current { get; set; }
-    public List<Loading> History { get; } = [];
+    public LoadingDto Current { get; set; }
+    public List<LoadingDto> History { get; } = [];
     /// <summary>Loadings the dispatcher prepared; they reach the device when it asks for them by id.</summary>
-    public List<Loading> Prepared { get; } = [];
-    public List<Loading> Delivered { get; } = [];
-    public List<Favorite> Favorites { get; set; } = [];
+    public List<LoadingDto> Prepared { get; } = [];
+    public List<LoadingDto> Delivered { get; } = [];
+    public List<FavoriteLoadingModel> Favorites { get; set; } = [];
 
-    public IEnumerable<Loading> All() =>
+    public IEnumerable<LoadingDto> All() =>
         (Current == null ? [] : new[] { Current }).Concat(History).Concat(Delivered);
 }
 
@@ -33,13 +38,13 @@ public class Store
     readonly Dictionary<string, string> _codes = [];
     readonly List<object> _feedback = [];
     readonly List<object> _modelRequests = [];
-    readonly List<SignUpRequest> _signUps = [];
+    readonly List<SignUpModel> _signUps = [];
     int _nextLoadingId;
 
     public List<Modification> Modifications { get; }
     public List<Country> Countries => _seed.Countries;
     public List<Mark> Marks => _seed.Marks;
-    public List<Trailer> Trailers => _seed.Trailers;
+    public List<FleetTrailerModel> Trailers => _seed.Trailers;
 
     public Store(Seed seed)
     {
@@ -61,9 +66,9 @@ public class Store
 
         foreach (var l in seed.Loadings)
         {
-            var request = new LoadingRequest
+            var request = new NewLoadingDto
             {
-                Countries = l.Countries.Select(c => new RouteCountry { Code = c }).ToList(),
+                Countries = l.Countries.Select(c => new CountryLoadingModel { Code = c }).ToArray(),
                 TrailerId = l.TrailerId,
                 Vehicles = l.Vehicles
             };
@@ -137,7 +142,7 @@ public class Store
     }
 
     /// <summary>Checks a sign-up request and keeps it; the field errors when it is not valid.</summary>
-    public (Dictionary<string, string> Errors, HttpStatusCode Status) SignUp(SignUpRequest r)
+    public (Dictionary<string, string> Errors, HttpStatusCode Status) SignUp(SignUpModel r)
     {
         var errors = new Dictionary<string, string>();
         if (string.IsNullOrWhiteSpace(r.Name)) errors["name"] = "required";
@@ -161,12 +166,12 @@ public class Store
 
     // ---------- driver ----------
 
-    public DriverAnswer DriverData(DriverState state)
+    public DriverModel DriverData(DriverState state)
     {
         lock (_lock)
         {
             var d = state.Driver;
-            return new DriverAnswer
+            return new DriverModel
             {
                 Id = d.Id,
                 Name = d.Names.GetValueOrDefault(d.NamesLanguage) ?? d.Names.GetValueOrDefault("en") ?? d.Names.Values.FirstOrDefault(),
@@ -219,7 +224,7 @@ public class Store
     }
 
     /// <summary>Stores a loading sent by the device as the driver's current one; the former current goes to history.</summary>
-    public (Loading Loading, string Error) Create(DriverState state, LoadingRequest request)
+    public (LoadingDto Loading, string Error) Create(DriverState state, NewLoadingDto request)
     {
         lock (_lock)
         {
@@ -233,16 +238,19 @@ public class Store
     }
 
     /// <summary>Recalculates one of the driver's loadings with changed limits and cars.</summary>
-    public (Loading Loading, string Error) Modify(DriverState state, int id, LoadingRequest change)
+    public (LoadingDto Loading, string Error) Modify(DriverState state, int id, LoadingRefreshDto change)
     {
         lock (_lock)
         {
             var old = state.All().FirstOrDefault(l => l.Id == id);
             if (old == null) return (null, null);
-            change.Countries = old.Countries;
-            change.TrailerId = old.TrailerId;
-            change.TrailerName = old.TrailerName;
-            var (loading, error) = Calculate(change, id);
+            var (loading, error) = Calculate(new NewLoadingDto
+            {
+                Countries = old.Countries, TrailerId = old.TrailerId, TrailerName = old.TrailerName,
+                MaxLength = change.MaxLength, MaxHeight = change.MaxHeight, MaxOverhang = change.MaxOverhang,
+                MaxTrailerAxleLoad = change.MaxTrailerAxleLoad, MaxTruckFrontAxleLoad = change.MaxTruckFrontAxleLoad,
+                MaxTruckRearAxleLoad = change.MaxTruckRearAxleLoad, Vehicles = change.Vehicles
+            }, id);
             if (error != null) return (null, error);
             loading.DateOfAdd = old.DateOfAdd;
             loading.SendToDriverDateTime = old.SendToDriverDateTime;
@@ -255,14 +263,14 @@ public class Store
         }
     }
 
-    static void Replace(List<Loading> list, Loading old, Loading loading)
+    static void Replace(List<LoadingDto> list, LoadingDto old, LoadingDto loading)
     {
         var i = list.IndexOf(old);
         if (i >= 0) list[i] = loading;
     }
 
     /// <summary>A loading the dispatcher prepared for the driver; it counts as delivered from then on.</summary>
-    public Loading AdminLoading(DriverState state, int id)
+    public LoadingDto AdminLoading(DriverState state, int id)
     {
         lock (_lock)
         {
@@ -277,14 +285,14 @@ public class Store
         }
     }
 
-    public List<Loading> Favorites(DriverState state)
+    public List<LoadingDto> Favorites(DriverState state)
     {
         lock (_lock)
             return state.Favorites.Select(f => state.All().FirstOrDefault(l => l.Id == f.LoadingId))
                 .Where(l => l != null).ToList();
     }
 
-    public void SetFavorites(DriverState state, List<Favorite> favorites)
+    public void SetFavorites(DriverState state, List<FavoriteLoadingModel> favorites)
     {
         lock (_lock) state.Favorites = favorites ?? [];
     }
@@ -294,9 +302,9 @@ public class Store
     /// loading's limits (those asked for, else the route's strictest), the cars from the reference
     /// data, and a scheme per car row (a rectangle per car, with its name).
     /// </summary>
-    (Loading, string) Calculate(LoadingRequest r, int id)
+    (LoadingDto, string) Calculate(NewLoadingDto r, int id)
     {
-        if (r.Countries == null || r.Countries.Count == 0) return (null, "the route has no country");
+        if (r.Countries == null || r.Countries.Length == 0) return (null, "the route has no country");
         var route = new List<(Country Country, bool IsExtern)>();
         foreach (var c in r.Countries)
         {
@@ -304,30 +312,30 @@ public class Store
             if (country == null) return (null, $"unknown country {c.Code}");
             route.Add((country, c.IsExtern));
         }
-        var vehicles = new List<Vehicle>();
+        var vehicles = new List<VehicleModel>();
         foreach (var v in r.Vehicles ?? [])
         {
             var m = Modifications.FirstOrDefault(x => x.Id == v.ModificationId);
             if (m == null) return (null, $"unknown modification {v.ModificationId}");
             if (v.Count <= 0) return (null, $"count of {m.FullName} is {v.Count}");
-            vehicles.Add(new Vehicle { ModificationId = m.Id, Count = v.Count, FullName = m.FullName, Length = m.Length, Height = m.Height, Weight = m.Weight });
+            vehicles.Add(new VehicleModel { ModificationId = m.Id, Count = v.Count, FullName = m.FullName, Length = m.Length, Height = m.Height, Weight = m.Weight });
         }
         if (vehicles.Count == 0) return (null, "the loading has no car");
 
         int Limit(int asked, Func<Country, int> limit) => asked > 0 ? asked : route.Min(x => limit(x.Country));
         var trailer = Trailers.FirstOrDefault(t => t.Id == r.TrailerId);
-        var loading = new Loading
+        var loading = new LoadingDto
         {
             Id = id,
             ServerId = id,
             DateOfAdd = DateTime.Now,
-            Countries = route.Select(x => new RouteCountry
+            Countries = route.Select(x => new CountryLoadingModel
             {
                 Code = x.Country.Code, Name = x.Country.Name, IsExtern = x.IsExtern,
                 MaxLength = x.Country.MaxLength, MaxHeight = x.Country.MaxHeight, MaxOverhang = x.Country.MaxOverhang,
                 MaxTrailerAxleLoad = x.Country.MaxTrailerAxleLoad, MaxTruckFrontAxleLoad = x.Country.MaxTruckFrontAxleLoad,
                 MaxTruckRearAxleLoad = x.Country.MaxTruckRearAxleLoad
-            }).ToList(),
+            }).ToArray(),
             MaxLength = Limit(r.MaxLength, c => c.MaxLength),
             MaxWidth = route.Min(x => x.Country.MaxWidth),
             MaxHeight = Limit(r.MaxHeight, c => c.MaxHeight),
@@ -339,13 +347,13 @@ public class Store
             TrailerName = trailer?.Name ?? (string.IsNullOrWhiteSpace(r.TrailerName) ? ROAD_TRAIN : r.TrailerName),
             Vehicles = vehicles,
             Svgs = vehicles.Select(RowSvg).ToArray(),
-            Status = LoadingStatus.Calculated
+            Status = LoadingStatuses.Calculated
         };
         return (loading, null);
     }
 
     /// <summary>One car row of a scheme: its cars side by side, 1 px per cm, each named.</summary>
-    static string RowSvg(Vehicle v)
+    static string RowSvg(VehicleModel v)
     {
         int w = v.Length / 10, h = v.Height / 10, gap = 10;
         int width = v.Count * (w + gap) + gap, height = h + 50;
@@ -373,7 +381,7 @@ public class Store
 
     // ---------- feedback, model requests ----------
 
-    public void AddFeedback(DriverState state, Feedback f)
+    public void AddFeedback(DriverState state, FeedbackModel f)
     {
         lock (_lock)
         {
@@ -388,7 +396,7 @@ public class Store
         Console.WriteLine($"[feedback] {state.Driver.Phone}: {f.Rating} stars, loading {f.LoadingId?.ToString() ?? "-"}, file {f.FileName ?? "-"}");
     }
 
-    public void AddModelRequest(DriverState state, ModelRequest r)
+    public void AddModelRequest(DriverState state, SendModelRequestModel r)
     {
         lock (_lock) _modelRequests.Add(new { phone = state.Driver.Phone, time = DateTime.Now, r.Brand, r.Model, r.Year, r.Comment });
         Console.WriteLine($"[model request] {r.Brand} {r.Model} {r.Year}");
