@@ -19,17 +19,11 @@ public class Seed
     public List<SeedLoading> Loadings { get; set; } = [];
 }
 
-public class Country
+public class Country : LoadingLimits
 {
     public string Code { get; set; }
     public string Name { get; set; }
-    public int MaxLength { get; set; }
     public int MaxWidth { get; set; }
-    public int MaxHeight { get; set; }
-    public int MaxOverhang { get; set; }
-    public int MaxTrailerAxleLoad { get; set; }
-    public int MaxTruckFrontAxleLoad { get; set; }
-    public int MaxTruckRearAxleLoad { get; set; }
 }
 
 public class Mark

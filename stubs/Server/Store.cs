@@ -246,11 +246,8 @@ public class Store
             if (old == null) return (null, null);
             var (loading, error) = Calculate(new NewLoadingDto
             {
-                Countries = old.Countries, TrailerId = old.TrailerId, TrailerName = old.TrailerName,
-                MaxLength = change.MaxLength, MaxHeight = change.MaxHeight, MaxOverhang = change.MaxOverhang,
-                MaxTrailerAxleLoad = change.MaxTrailerAxleLoad, MaxTruckFrontAxleLoad = change.MaxTruckFrontAxleLoad,
-                MaxTruckRearAxleLoad = change.MaxTruckRearAxleLoad, Vehicles = change.Vehicles
-            }, id);
+                Countries = old.Countries, TrailerId = old.TrailerId, TrailerName = old.TrailerName, Vehicles = change.Vehicles
+            }.WithLimitsOf(change), id);
             if (error != null) return (null, error);
             loading.DateOfAdd = old.DateOfAdd;
             loading.SendToDriverDateTime = old.SendToDriverDateTime;
@@ -329,13 +326,8 @@ public class Store
             Id = id,
             ServerId = id,
             DateOfAdd = DateTime.Now,
-            Countries = route.Select(x => new CountryLoadingModel
-            {
-                Code = x.Country.Code, Name = x.Country.Name, IsExtern = x.IsExtern,
-                MaxLength = x.Country.MaxLength, MaxHeight = x.Country.MaxHeight, MaxOverhang = x.Country.MaxOverhang,
-                MaxTrailerAxleLoad = x.Country.MaxTrailerAxleLoad, MaxTruckFrontAxleLoad = x.Country.MaxTruckFrontAxleLoad,
-                MaxTruckRearAxleLoad = x.Country.MaxTruckRearAxleLoad
-            }).ToArray(),
+            Countries = route.Select(x => new CountryLoadingModel { Code = x.Country.Code, Name = x.Country.Name, IsExtern = x.IsExtern }
+                .WithLimitsOf(x.Country)).ToArray(),
             MaxLength = Limit(r.MaxLength, c => c.MaxLength),
             MaxWidth = route.Min(x => x.Country.MaxWidth),
             MaxHeight = Limit(r.MaxHeight, c => c.MaxHeight),

@@ -1,3 +1,4 @@
+using SharedMauiLibrary.AppLogic.DataTransferObjects;
 using SQLite;
 
 namespace SharedMauiLibrary.DatabaseModels
@@ -30,16 +31,10 @@ namespace SharedMauiLibrary.DatabaseModels
 
     /// <summary>A country with its road limits (cm and kg).</summary>
     [Table("Countries")]
-    public class CountryTable
+    public class CountryTable : LoadingLimits
     {
         [PrimaryKey]
         public string Code { get; set; }
         public string Name { get; set; }
-        public int MaxLength { get; set; }
-        public int MaxHeight { get; set; }
-        public int MaxOverhang { get; set; }
-        public int MaxTrailerAxleLoad { get; set; }
-        public int MaxTruckFrontAxleLoad { get; set; }
-        public int MaxTruckRearAxleLoad { get; set; }
     }
 }

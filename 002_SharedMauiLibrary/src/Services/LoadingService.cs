@@ -58,14 +58,8 @@ namespace SharedMauiLibrary.Services
                 Countries = dto.Countries,
                 TrailerId = dto.TrailerId,
                 TrailerName = dto.TrailerName,
-                MaxLength = dto.MaxLength,
-                MaxHeight = dto.MaxHeight,
-                MaxOverhang = dto.MaxOverhang,
-                MaxTrailerAxleLoad = dto.MaxTrailerAxleLoad,
-                MaxTruckFrontAxleLoad = dto.MaxTruckFrontAxleLoad,
-                MaxTruckRearAxleLoad = dto.MaxTruckRearAxleLoad,
                 Vehicles = dto.Vehicles.Where(v => v.Count > 0).ToList()
-            };
+            }.WithLimitsOf(dto);
             CurrentLoadingStatus = LoadingStates.Created;
         }
 

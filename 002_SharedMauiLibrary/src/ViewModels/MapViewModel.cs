@@ -102,18 +102,8 @@ namespace SharedMauiLibrary.ViewModels
         int Strictest(Func<CountryLoadingModel, int> limit) => _route.Length == 0 ? 0 : _route.Min(limit);
 
         /// <summary>A copy of a reference country, marked when it starts or ends the route.</summary>
-        static CountryLoadingModel OnRoute(CountryLoadingModel country, bool isExtern) => new()
-        {
-            Code = country.Code,
-            Name = country.Name,
-            MaxLength = country.MaxLength,
-            MaxHeight = country.MaxHeight,
-            MaxOverhang = country.MaxOverhang,
-            MaxTrailerAxleLoad = country.MaxTrailerAxleLoad,
-            MaxTruckFrontAxleLoad = country.MaxTruckFrontAxleLoad,
-            MaxTruckRearAxleLoad = country.MaxTruckRearAxleLoad,
-            IsExtern = isExtern
-        };
+        static CountryLoadingModel OnRoute(CountryLoadingModel country, bool isExtern) =>
+            new CountryLoadingModel { Code = country.Code, Name = country.Name, IsExtern = isExtern }.WithLimitsOf(country);
 
         /// <summary>
         /// Takes the maxima the driver set on the country list.

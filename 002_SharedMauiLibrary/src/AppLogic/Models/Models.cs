@@ -55,18 +55,12 @@ namespace SharedMauiLibrary.AppLogic.Models
     }
 
     /// <summary>
-    /// A country of a loading's route with its limits (mm and kg).
+    /// A country of a loading's route with its limits.
     /// </summary>
-    public class CountryLoadingModel
+    public class CountryLoadingModel : LoadingLimits
     {
         public string Code { get; set; }
         public string Name { get; set; }
-        public int MaxLength { get; set; }
-        public int MaxHeight { get; set; }
-        public int MaxOverhang { get; set; }
-        public int MaxTrailerAxleLoad { get; set; }
-        public int MaxTruckFrontAxleLoad { get; set; }
-        public int MaxTruckRearAxleLoad { get; set; }
         public bool IsExtern { get; set; }
     }
 
