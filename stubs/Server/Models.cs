@@ -105,14 +105,6 @@ public class SeedLoading
     public int? NewHeight { get; set; }
 }
 
-public class LoadingsAnswer
-{
-    public LoadingDto Current { get; set; }
-    public List<LoadingDto> History { get; set; } = [];
-    /// <summary>Ids of the dispatcher's loadings already delivered to the device.</summary>
-    public List<int> Admin { get; set; } = [];
-}
-
 public record PhoneRequest(string Phone);
 public record LoginRequest(string Phone, string Code);
 public record TokenAnswer(string Token);

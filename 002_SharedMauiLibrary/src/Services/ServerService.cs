@@ -236,13 +236,6 @@ namespace SharedMauiLibrary.Services
         static void Log(string source, Exception ex) =>
             Extensions.LogService?.Log(new Log(nameof(ServerService), $"{source}: {ex.Message}", LogType.Server));
 
-        class LoadingsAnswer
-        {
-            public LoadingDto Current { get; set; }
-            public List<LoadingDto> History { get; set; } = [];
-            public List<int> Admin { get; set; } = [];
-        }
-
         class CarCarrierState
         {
             public bool Active { get; set; }

@@ -1,5 +1,16 @@
+using SharedMauiLibrary.AppLogic.DataTransferObjects;
+
 namespace SharedMauiLibrary.AppLogic.Models.ServerModels
 {
+    /// <summary>The driver's loadings as the server keeps them.</summary>
+    public class LoadingsAnswer
+    {
+        public LoadingDto Current { get; set; }
+        public List<LoadingDto> History { get; set; } = [];
+        /// <summary>Ids of the dispatcher's loadings already delivered to the device.</summary>
+        public List<int> Admin { get; set; } = [];
+    }
+
     public class FleetTrailerModel
     {
         public int Id { get; set; }
