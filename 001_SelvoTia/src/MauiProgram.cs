@@ -31,7 +31,10 @@ public static class MauiProgram
             });
 #if ANDROID
         builder.UseMauiCompatibility().ConfigureMauiHandlers(handlers =>
-            handlers.AddCompatibilityRenderer(typeof(Pages.MainPage), typeof(Platforms.Android.Renderers.HidebleTabbedPageRenderer)));
+        {
+            handlers.AddCompatibilityRenderer(typeof(Pages.MainPage), typeof(Platforms.Android.Renderers.HidebleTabbedPageRenderer));
+            handlers.AddHandler<SharedMauiLibrary.Views.HybridWebView, Platforms.Android.Handlers.HybridWebViewHandler>();
+        });
 #endif
 
         builder.Services.AddSingleton<ApiClient>();
