@@ -51,19 +51,12 @@ public class SeedModification
     public int Weight { get; set; }
 }
 
-/// <summary>A modification as the reference-data endpoint sends it, with its mark and model.</summary>
-public class Modification
+/// <summary>A modification as the reference-data endpoint sends it: the seed's, with its mark and model.</summary>
+public class Modification : SeedModification
 {
-    public int Id { get; set; }
     public int MarkId { get; set; }
     public string Mark { get; set; }
     public string Model { get; set; }
-    public string Name { get; set; }
-    public string Years { get; set; }
-    public int Length { get; set; }
-    public int Height { get; set; }
-    public int Width { get; set; }
-    public int Weight { get; set; }
     public string FullName => $"{Mark} {Model} {Name}".Trim();
 }
 

@@ -55,7 +55,7 @@ public class Store
             var model = seed.Models.First(x => x.Id == m.ModelId);
             return new Modification
             {
-                Id = m.Id, MarkId = model.MarkId, Mark = seed.Marks.First(x => x.Id == model.MarkId).Name,
+                Id = m.Id, ModelId = m.ModelId, MarkId = model.MarkId, Mark = seed.Marks.First(x => x.Id == model.MarkId).Name,
                 Model = model.Name, Name = m.Name, Years = m.Years,
                 Length = m.Length, Height = m.Height, Width = m.Width, Weight = m.Weight
             };
