@@ -12,10 +12,10 @@ public partial class CountryView
     #region Props
 
     /// <summary>
-    /// Shared by every CountryView instance: the coercers read it at the moment a value is set, so
-    /// a dimension is scaled by whichever unit was set last on any row.
+    /// This row's own factor: the coercers read it at the moment a value is set, so a dimension is
+    /// scaled by the unit last set on this row.
     /// </summary>
-    private static double coef = 0.01;
+    private double coef = 0.01;
 
     public static readonly BindableProperty MetrixUnitProperty =
         BindableProperty.Create(nameof(MetrixUnit), typeof(Unit), typeof(CountryView), Unit.M);
@@ -62,7 +62,7 @@ public partial class CountryView
     /// </summary>
     public static readonly BindableProperty LendthProperty =
         BindableProperty.Create(nameof(Lendth), typeof(double), typeof(CountryView), 0.00,
-            coerceValue: (b, v) => (double)v * coef);
+            coerceValue: (b, v) => (double)v * ((CountryView)b).coef);
 
     public double Lendth
     {
@@ -72,7 +72,7 @@ public partial class CountryView
 
     public static readonly BindableProperty TrailerHeightProperty =
         BindableProperty.Create(nameof(TrailerHeight), typeof(double), typeof(CountryView), 0.0,
-            coerceValue: (b, v) => (double)v * coef);
+            coerceValue: (b, v) => (double)v * ((CountryView)b).coef);
 
     public double TrailerHeight
     {
@@ -89,7 +89,7 @@ public partial class CountryView
 
     public static readonly BindableProperty FrontOverhangProperty =
         BindableProperty.Create(nameof(FrontOverhang), typeof(double), typeof(CountryView), 0.0,
-            coerceValue: (b, v) => (double)v * coef);
+            coerceValue: (b, v) => (double)v * ((CountryView)b).coef);
 
     public double FrontOverhang
     {

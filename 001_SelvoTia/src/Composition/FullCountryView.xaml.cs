@@ -6,11 +6,11 @@ namespace SelvoTia.Composition;
 public partial class FullCountryView : ContentView
 {
 	/// <summary>
-	/// Static, so one unit change rescales every row's length, height and overhang. The factor is
-	/// applied only when a value is set; values already stored keep the old factor. With the metric
-	/// factor, 1650 is stored as 16.5.
+	/// Per view, so a unit change rescales only this row's length, height and overhang. The factor
+	/// is applied only when a value is set; values already stored keep the old factor. With the
+	/// metric factor, 1650 is stored as 16.5.
 	/// </summary>
-	private static double coef = 0.01;
+	private double coef = 0.01;
 	/// <summary>
 	/// Weight factor, fixed for every unit. With it, 11500 is stored as 11.5, shown by the view as
 	/// "11.5".
@@ -26,13 +26,13 @@ public partial class FullCountryView : ContentView
 	/// at that moment. Setting MetrixUnit after the values leaves them unscaled for the new unit.
 	/// </summary>
 	public static readonly BindableProperty LendthProperty = BindableProperty.Create(nameof(Lendth), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
-		coerceValue: (b, v) => (double)v * coef);
+		coerceValue: (b, v) => (double)v * ((FullCountryView)b).coef);
 
 	public static readonly BindableProperty TrailerHeightProperty = BindableProperty.Create(nameof(TrailerHeight), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
-		coerceValue: (b, v) => (double)v * coef);
+		coerceValue: (b, v) => (double)v * ((FullCountryView)b).coef);
 
 	public static readonly BindableProperty FrontOverhangProperty = BindableProperty.Create(nameof(FrontOverhang), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
-		coerceValue: (b, v) => (double)v * coef);
+		coerceValue: (b, v) => (double)v * ((FullCountryView)b).coef);
 
 	public static readonly BindableProperty MaxTrailerAxleLoadProperty = BindableProperty.Create(nameof(MaxTrailerAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
 		coerceValue: (b, v) => (double)v * coef2);

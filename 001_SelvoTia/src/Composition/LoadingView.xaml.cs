@@ -34,7 +34,7 @@ public partial class LoadingView : ContentView
 	}
 
 
-	public static readonly BindableProperty ModulePropertyStatic = BindableProperty.Create(nameof(Module), typeof(int), typeof(LoadingView), propertyChanged: OnModuleChanged);
+	public static readonly BindableProperty ModuleProperty = BindableProperty.Create(nameof(Module), typeof(int), typeof(LoadingView), propertyChanged: OnModuleChanged);
 	/// <summary>
 	/// Copies the new value into Module before rebuilding.
 	/// </summary>
@@ -45,7 +45,11 @@ public partial class LoadingView : ContentView
 	}
 	#endregion
 
-	public int Module { get; set; }
+	public int Module
+	{
+		get { return (int)GetValue(ModuleProperty); }
+		set { SetValue(ModuleProperty, value); }
+	}
 	public SearchTypeEnum SearchType
 	{
 		get { return (SearchTypeEnum)GetValue(SearchTypeProperty); }

@@ -51,11 +51,12 @@ namespace SelvoTia.VisualEvements
         }
 
         /// <summary>
-        /// Only a change to IsActive repaints the icon; other property names are not passed on to
-        /// the base.
+        /// Every change goes to the base, which raises PropertyChanged; only a change to IsActive
+        /// repaints the icon.
         /// </summary>
         protected override void OnPropertyChanged(string? propertyName = null)
         {
+            base.OnPropertyChanged(propertyName);
             if (propertyName == nameof(IsActive))
             {
                 SetView();
