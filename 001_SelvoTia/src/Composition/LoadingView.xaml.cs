@@ -5,7 +5,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Controls.Xaml;
-using Microsoft.Maui.Graphics; // Pour Colors si besoin
+using Microsoft.Maui.Graphics;
 using SharedMauiLibrary;
 using SharedMauiLibrary.AppLogic.Models;
 using SharedMauiLibrary.Constants.Enums;
@@ -22,7 +22,7 @@ public partial class LoadingView : ContentView
 		BindableProperty.Create(nameof(SearchType), typeof(SearchTypeEnum), typeof(LoadingView), propertyChanged: OnSearchTypeChanged);
 	private static void OnSearchTypeChanged(BindableObject bindable, object oldValue, object newValue)
 	{
-		(bindable as LoadingView).ExecuteNewView2();
+		(bindable as LoadingView).ShowVehicleRow();
 	}
 
 
@@ -30,18 +30,14 @@ public partial class LoadingView : ContentView
 		BindableProperty.Create("Type", typeof(TypeEnum), typeof(LoadingView), propertyChanged: OnTypeChanged);
 	private static void OnTypeChanged(BindableObject bindable, object? oldValue, object newValue)
 	{
-		(bindable as LoadingView).ExecuteNewView2();
+		(bindable as LoadingView).ShowVehicleRow();
 	}
 
 
 	public static readonly BindableProperty ModuleProperty = BindableProperty.Create(nameof(Module), typeof(int), typeof(LoadingView), propertyChanged: OnModuleChanged);
-	/// <summary>
-	/// Copies the new value into Module before rebuilding.
-	/// </summary>
 	private static void OnModuleChanged(BindableObject bindable, object? oldValue, object? newValue)
 	{
-		(bindable as LoadingView).Module = (int)newValue;
-		(bindable as LoadingView).ExecuteNewView2();
+		(bindable as LoadingView).ShowVehicleRow();
 	}
 	#endregion
 
@@ -66,7 +62,7 @@ public partial class LoadingView : ContentView
 	/// Rebuilds the whole grid on every change of SearchType, Type or Module, so each change
 	/// replaces Content with fresh labels and bindings. Nothing here reads those three values.
 	/// </summary>
-	private async void ExecuteNewView2()
+	private void ShowVehicleRow()
 	{
 		// Assigning Content drops the previous grid and its bindings.
 		Content = CreateVehicleRow();
@@ -83,7 +79,7 @@ public partial class LoadingView : ContentView
 		grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Star });
 		grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Star });
 
-		// ✅ LABEL COUNT (gauche)
+		// Count and name (left)
 		var countLabel = new Label
 		{
 
@@ -116,15 +112,15 @@ public partial class LoadingView : ContentView
 
 		grid.Children.Add(countLabel);
 
-		// ✅ LABEL Details (droite)
-		var plateLabel = new Label
+		// Length, height and weight (right)
+		var detailsLabel = new Label
 		{
 			FontSize = 12,
 			HorizontalTextAlignment = TextAlignment.End,
 			Style = (Style)App.Current.Resources["commonLabel"],
 			VerticalOptions = LayoutOptions.Center
 		};
-		Grid.SetColumn(plateLabel, 1);
+		Grid.SetColumn(detailsLabel, 1);
 
 		var detailsText = new FormattedString();
 		var lengthSpan = new Span();
@@ -143,10 +139,9 @@ public partial class LoadingView : ContentView
 		weightSpan.SetBinding(Span.TextProperty, "Weight");
 		detailsText.Spans.Add(weightSpan);
 		detailsText.Spans.Add(new Span { Text = SharedAppResource.Kg });
-		plateLabel.FormattedText = detailsText;
+		detailsLabel.FormattedText = detailsText;
 
-		// ✅ Ajout dans le grid
-		grid.Children.Add(plateLabel);
+		grid.Children.Add(detailsLabel);
 
 		return grid;
 	}
