@@ -15,7 +15,7 @@ public partial class FullCountryView : ContentView
 	/// Weight factor, fixed for every unit. With it, 11500 is stored as 11.5, shown by the view as
 	/// "11.5".
 	/// </summary>
-	private static double coef2 = 0.001;
+	private static double weightCoef = 0.001;
 
 	public static readonly BindableProperty MetrixUnitProperty = BindableProperty.Create(nameof(MetrixUnit), typeof(Unit), typeof(FullCountryView), Unit.Metrix, BindingMode.OneWay);
 
@@ -35,13 +35,13 @@ public partial class FullCountryView : ContentView
 		coerceValue: (b, v) => (double)v * ((FullCountryView)b).coef);
 
 	public static readonly BindableProperty MaxTrailerAxleLoadProperty = BindableProperty.Create(nameof(MaxTrailerAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
-		coerceValue: (b, v) => (double)v * coef2);
+		coerceValue: (b, v) => (double)v * weightCoef);
 
 	public static readonly BindableProperty MaxTruckFrontAxleLoadProperty = BindableProperty.Create(nameof(MaxTruckFrontAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
-		coerceValue: (b, v) => (double)v * coef2);
+		coerceValue: (b, v) => (double)v * weightCoef);
 
 	public static readonly BindableProperty MaxTruckRearAxleLoadProperty = BindableProperty.Create(nameof(MaxTruckRearAxleLoad), typeof(double), typeof(FullCountryView), 0.0, BindingMode.OneWay, null, null, null,
-		coerceValue: (b, v) => (double)v * coef2);
+		coerceValue: (b, v) => (double)v * weightCoef);
 
 	public static readonly BindableProperty IsExternProperty = BindableProperty.Create(nameof(IsExtern), typeof(bool), typeof(FullCountryView), false, BindingMode.OneWay);
 

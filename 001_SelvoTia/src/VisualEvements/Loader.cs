@@ -85,8 +85,8 @@ namespace SelvoTia.VisualEvements
             canvas.Clear();
 
             // Calculate the oval's bounds
-            float padding = (info.Width - 500) / 2, padding2 = (info.Height - 500) / 2;
-            SKRect firstOvalRect = new SKRect(padding, padding2, info.Width - padding, info.Height - padding2);
+            float horizontalPadding = (info.Width - 500) / 2, verticalPadding = (info.Height - 500) / 2;
+            SKRect firstOvalRect = new SKRect(horizontalPadding, verticalPadding, info.Width - horizontalPadding, info.Height - verticalPadding);
 
             // Draw the first oval
             using (SKPath firstPath = new SKPath())
@@ -96,7 +96,7 @@ namespace SelvoTia.VisualEvements
             }
 
             // Calculate the second oval's bounds
-            SKRect secondOvalRect = new SKRect(padding + 50, padding2 + 50, info.Width - padding - 50, info.Height - padding2 - 50);
+            SKRect secondOvalRect = new SKRect(horizontalPadding + 50, verticalPadding + 50, info.Width - horizontalPadding - 50, info.Height - verticalPadding - 50);
 
             // Draw the second oval
             using (SKPath secondPath = new SKPath())
@@ -106,7 +106,7 @@ namespace SelvoTia.VisualEvements
             }
 
             // Calculate the third oval's bounds
-            SKRect thirdOvalRect = new SKRect(padding + 100, padding2 + 100, info.Width - padding - 100, info.Height - padding2 - 100);
+            SKRect thirdOvalRect = new SKRect(horizontalPadding + 100, verticalPadding + 100, info.Width - horizontalPadding - 100, info.Height - verticalPadding - 100);
 
             // Draw the third oval
             using (SKPath thirdPath = new SKPath())

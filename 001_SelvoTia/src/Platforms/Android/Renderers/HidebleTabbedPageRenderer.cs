@@ -28,7 +28,7 @@ namespace SelvoTia.Platforms.Android.Renderers
         /// </summary>
         int TabBarHeight;
         MainPage tabbedPage;
-        BottomNavigationView layout;
+        BottomNavigationView bottomNavigation;
 
         public HidebleTabbedPageRenderer(global::Android.Content.Context context) : base(context)
         {
@@ -37,17 +37,17 @@ namespace SelvoTia.Platforms.Android.Renderers
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(sender, e);
-            // The property name is matched as the literal "IsHide"; tabbedPage and layout must
+            // The property name is matched as the literal "IsHide"; tabbedPage and bottomNavigation must
             // already be set by OnElementChanged.
             if (e.PropertyName == "IsHide")
             {
                 if (tabbedPage.IsHide)
                 {
-                    layout.LayoutParameters.Height = 0;
+                    bottomNavigation.LayoutParameters.Height = 0;
                 }
                 else
                 {
-                    layout.LayoutParameters.Height = TabBarHeight;
+                    bottomNavigation.LayoutParameters.Height = TabBarHeight;
                 }
             }
         }
@@ -66,8 +66,8 @@ namespace SelvoTia.Platforms.Android.Renderers
                     {
                         for (int j = 0; j <= vg.ChildCount - 1; j++)
                         {
-                            var sg = vg.GetChildAt(j);
-                            if (sg is BottomNavigationView bn)
+                            var child = vg.GetChildAt(j);
+                            if (child is BottomNavigationView bn)
                             {
                                 // A zero height is not stored, so hiding never overwrites the
                                 // height used to restore the bar.
@@ -76,7 +76,7 @@ namespace SelvoTia.Platforms.Android.Renderers
                                 // Applies the current IsHide at once, so a page created hidden
                                 // starts with no bar.
                                 bn.LayoutParameters.Height = tabbedPage.IsHide ? 0 : TabBarHeight;
-                                layout = bn;
+                                bottomNavigation = bn;
                             }
                         }
                     }
