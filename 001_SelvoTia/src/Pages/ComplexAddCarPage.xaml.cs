@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Core;
 using SelvoTia.Resources;
@@ -18,8 +17,6 @@ namespace SelvoTia.Pages;
 
 public partial class ComplexAddCarPage : BaseComplexAddCarPage
 {
-    private ComplexAddCarPage @this;
-
     /// <summary>
     /// Every control and binding is created in InitializeComponent, so it must run before the page
     /// is shown.
@@ -33,7 +30,6 @@ public partial class ComplexAddCarPage : BaseComplexAddCarPage
     /// Builds the page in code: theme-bound status bar, trailer, vehicle and quantity pickers, add
     /// button, a bound list of cars and a continue button.
     /// </summary>
-    [MemberNotNull("this")]
     private void InitializeComponent()
     {
         INameScope nameScope = NameScope.GetNameScope(this) ?? new NameScope();
@@ -41,7 +37,6 @@ public partial class ComplexAddCarPage : BaseComplexAddCarPage
         nameScope.RegisterName("this", this);
         if (StyleId == null)
             StyleId = "this";
-        @this = this;
 
         object FindResource(string key, params VisualElement[] path)
         {
@@ -115,7 +110,7 @@ public partial class ComplexAddCarPage : BaseComplexAddCarPage
                 new ColumnDefinition(new GridLength(30)))
         };
         var trailerTap = new TapGestureRecognizer();
-        trailerTap.Tapped += TapGestureRecognizer_Tapped_1;
+        trailerTap.Tapped += Trailer_Tapped;
         trailerTypeGrid.GestureRecognizers.Add(trailerTap);
 
         var trailerLabel = new Label { Style = (Style)FindResource("CarLabel", contentStackLayout, this) };
@@ -139,7 +134,7 @@ public partial class ComplexAddCarPage : BaseComplexAddCarPage
                 new ColumnDefinition(new GridLength(30)))
         };
         var vehicleTap = new TapGestureRecognizer();
-        vehicleTap.Tapped += TapGestureRecognizer_Tapped;
+        vehicleTap.Tapped += Vehicle_Tapped;
         vehicleTypeGrid.GestureRecognizers.Add(vehicleTap);
 
         var vehicleNameLabel = new Label { Style = (Style)FindResource("CarLabel", contentStackLayout, this) };
@@ -346,7 +341,7 @@ public partial class ComplexAddCarPage : BaseComplexAddCarPage
         return Application.Current?.Resources[key];
     }
 
-    private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
+    private async void Vehicle_Tapped(object sender, TappedEventArgs e)
     {
         // A new model can only be picked while the list holds fewer than MAX_MODEL_COUNT models;
         // at the limit the warning shows instead.
@@ -356,7 +351,7 @@ public partial class ComplexAddCarPage : BaseComplexAddCarPage
             await DisplayAlert(SharedAppResource.Warning, SharedAppResource.MaxDifferentCarWarning, SharedAppResource.Ok);
     }
 
-    private async void TapGestureRecognizer_Tapped_1(object sender, TappedEventArgs e)
+    private async void Trailer_Tapped(object sender, TappedEventArgs e)
     {
         // The view model reloads the driver's trailer when SelectTrailerPage reports the change.
         await Navigation.PushAsync(new SelectTrailerPage());

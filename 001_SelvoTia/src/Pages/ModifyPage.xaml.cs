@@ -38,14 +38,14 @@ public partial class ModifyPage : ContentPage
         (sender as Entry).CursorPosition = (sender as Entry).Text?.Length ?? 0;
     }
 
-    private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
+    private async void Vehicle_Tapped(object sender, TappedEventArgs e)
     {
         // Only a total lack of network blocks adding; limited or local access passes this check.
         if(Connectivity.NetworkAccess == NetworkAccess.None){
             await DisplayAlert(
-                            SharedMauiLibrary.Resources.Localization.SharedAppResource.Warning,
-                            SharedMauiLibrary.Resources.Localization.SharedAppResource.NoInternet,
-                            SharedMauiLibrary.Resources.Localization.SharedAppResource.Ok);
+                            SharedAppResource.Warning,
+                            SharedAppResource.NoInternet,
+                            SharedAppResource.Ok);
             return;
         }
 
@@ -57,9 +57,9 @@ public partial class ModifyPage : ContentPage
         else
         {
             await DisplayAlert(
-            SharedMauiLibrary.Resources.Localization.SharedAppResource.Warning,
-            SharedMauiLibrary.Resources.Localization.SharedAppResource.MaxDifferentCarWarning,
-            SharedMauiLibrary.Resources.Localization.SharedAppResource.Ok);
+            SharedAppResource.Warning,
+            SharedAppResource.MaxDifferentCarWarning,
+            SharedAppResource.Ok);
         }
 
     }
@@ -347,7 +347,7 @@ public partial class ModifyPage : ContentPage
             }
         };
         var vehicleTap = new TapGestureRecognizer();
-        vehicleTap.Tapped += TapGestureRecognizer_Tapped;
+        vehicleTap.Tapped += Vehicle_Tapped;
         vehicleGrid.GestureRecognizers.Add( vehicleTap );
         var vehicleLabel = new Label { Style = carLabelStyle };
         vehicleLabel.SetBinding( Label.TextProperty, new Binding( "SelectedVehicle" ) { TargetNullValue = SharedAppResource.SelectCar } );

@@ -10,7 +10,7 @@ using SharedMauiLibrary.ViewModels;
 namespace SelvoTia.Pages;
 public partial class SettingsPage : ContentPage
 {
-    private Switch checker;
+    private Switch darkModeSwitch;
     private Label version;
 
     /// <summary>
@@ -66,9 +66,9 @@ public partial class SettingsPage : ContentPage
 
         this.SizeChanged += this.SettingsPage_SizeChanged;
 
-        this.checker.IsToggled = AppData.IsDarkTheme;
+        this.darkModeSwitch.IsToggled = AppData.IsDarkTheme;
 
-        WeakReferenceMessenger.Default.Register<LanguageChangeMessage>(this, async (s, sender) =>
+        WeakReferenceMessenger.Default.Register<LanguageChangeMessage>(this, async (r, m) =>
         {
             // Runs again on every language change.
             NavigationPage.SetHasNavigationBar(this, true);
@@ -90,7 +90,7 @@ public partial class SettingsPage : ContentPage
         layout.Add(CreateLabel("LoacalizationStrings.Company", true));
         layout.Add(CreateLabel("Company"));
 
-        layout.Add(CreateTappable(TapGestureRecognizer_Tapped_1,
+        layout.Add(CreateTappable(RoadTrain_Tapped,
             CreateLabel("LoacalizationStrings.RoadTrain", true),
             CreateLabel("RoadTrain")));
 
@@ -112,14 +112,14 @@ public partial class SettingsPage : ContentPage
             CreateLabel("LoacalizationStrings.Support", true),
             CreateLabel("SupportEmail")));
 
-        this.checker = new Switch();
-        this.checker.SetBinding(Switch.IsToggledProperty, new Binding("IsDarkTheme", BindingMode.TwoWay));
+        this.darkModeSwitch = new Switch();
+        this.darkModeSwitch.SetBinding(Switch.IsToggledProperty, new Binding("IsDarkTheme", BindingMode.TwoWay));
         HorizontalStackLayout darkModeRow = new HorizontalStackLayout { Spacing = 8 };
         darkModeRow.Add(CreateLabel("LoacalizationStrings.DarkMode", true));
-        darkModeRow.Add(this.checker);
+        darkModeRow.Add(this.darkModeSwitch);
         layout.Add(darkModeRow);
 
-        layout.Add(CreateTappable(TapGestureRecognizer_Tapped,
+        layout.Add(CreateTappable(LogOut_Tapped,
             CreateLabel("LoacalizationStrings.LogOut", true)));
 
         layout.Add(CreateTappable("DeleteAccountCommand",
@@ -170,9 +170,8 @@ public partial class SettingsPage : ContentPage
         {
             foreach (Element child in this.Content.GetVisualTreeDescendants())
             {
-                if (child is Label)
+                if (child is Label label)
                 {
-                    Label label = (Label)child;
                     if (width < label.Width)
                     {
                         width = label.Width;
@@ -180,14 +179,14 @@ public partial class SettingsPage : ContentPage
                 }
             }
 
-            this.MaximumWidthRequest = width > 0.0 ? (double)width : 0.0;
+            this.MaximumWidthRequest = width > 0.0 ? width : 0.0;
         }
         catch
         {
         }
     }
 
-    private async void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
+    private async void LogOut_Tapped(object sender, TappedEventArgs e)
     {
         bool result = await Extensions.Provider.GetService<IPopupService>().DisplayYesNOPopup(
             SharedAppResource.Warning,
@@ -204,7 +203,7 @@ public partial class SettingsPage : ContentPage
         await Extensions.Provider.GetService<IAccountService>().Logout();
     }
 
-    private async void TapGestureRecognizer_Tapped_1(object sender, TappedEventArgs e)
+    private async void RoadTrain_Tapped(object sender, TappedEventArgs e)
     {
         var mainPage = Application.Current.MainPage as MainPage;
 
