@@ -14,11 +14,11 @@ namespace SelvoTia.Pages
             /// <summary>
             /// Each call builds a new view model.
             /// </summary>
-            public ILoadingViewModel Convert(LoadingDto x)
+            public ILoadingViewModel Convert(LoadingDto dto)
             {
                 // GetService returns null when ILoadingService is not registered, so the view
                 // model can receive a null service.
-                return new ViewModels.LoadingViewModel(Provider.GetService<ILoadingService>(), x);
+                return new ViewModels.LoadingViewModel(Provider.GetService<ILoadingService>(), dto);
             }
         }
     }

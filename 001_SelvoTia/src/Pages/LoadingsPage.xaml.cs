@@ -61,10 +61,9 @@ public partial class LoadingsPage : ContentPage
         {
             InitializeComponent();
 
-            LoadingsPageViewModel vm = new LoadingsPageViewModel(new LoadingConverter()) {
+            BindingContext = _vm = new LoadingsPageViewModel(new LoadingConverter()) {
                     Notification = notification
             };
-            BindingContext = _vm = vm;
             BindableLayout.SetItemTemplate(loadingsList, CreateLoadingTemplate());
         }
         catch (Exception ex)

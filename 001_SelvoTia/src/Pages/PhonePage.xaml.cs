@@ -3,6 +3,7 @@ using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Extensions.DependencyInjection;
 using SharedMauiLibrary;
+using SharedMauiLibrary.AppLogic.Constants;
 using SharedMauiLibrary.AppLogic.Messages;
 using SharedMauiLibrary.Services.Interfaces;
 using SharedMauiLibrary.ViewModels;
@@ -14,7 +15,6 @@ public partial class PhonePage : ContentPage
 {
     private PhonePageViewModel<CodePage,PopupCountryesPage> _vm;
 
-    private const string LITHUANIA_FLAG = "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"512\" height=\"512\" viewBox=\"0 0 512 512\" style=\"border-radius:50%\"><path fill=\"#6da544\" d=\"m0 167 253.8-19.3L512 167v178l-254.9 32.3L0 345z\"/><path fill=\"#ffda44\" d=\"M0 0h512v167H0z\"/><path fill=\"#d80027\" d=\"M0 345h512v167H0z\"/></svg>";
     public PhonePage()
     {
         InitializeComponent();
@@ -23,7 +23,7 @@ public partial class PhonePage : ContentPage
         version.Text = App.Version + Constans.GetServer();
         _vm = new PhonePageViewModel<CodePage,PopupCountryesPage> (Navigation)
         {
-            DefaultFlag = LITHUANIA_FLAG,
+            DefaultFlag = PhoneCountries.LITHUANIAN_FLAG,
             DefaultPhoneCode = "+370",
             Key = "ixlaren"
         };
@@ -41,7 +41,7 @@ public partial class PhonePage : ContentPage
         // The handler runs the label update through the app dispatcher because the message may be
         // sent from any thread. The heading uses x:Static in XAML, so it is never re-read on its
         // own when the language changes.
-        WeakReferenceMessenger.Default.Register<LanguageChangeMessage>(this, (s, sender) =>
+        WeakReferenceMessenger.Default.Register<LanguageChangeMessage>(this, (r, m) =>
         {
             Microsoft.Maui.Controls.Application.Current.Dispatcher.Dispatch(() =>
             {

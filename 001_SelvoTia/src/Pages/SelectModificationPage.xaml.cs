@@ -16,10 +16,10 @@ public partial class SelectModificationPage : ContentPage
 		// Scrolls to the first variant, skipped when the list is empty.
 		_vm.ScrollToStart += () =>
 		{
-			var firstpage = _vm.Modifications.FirstOrDefault();
-			if (firstpage != null)
+			var firstModification = _vm.Modifications.FirstOrDefault();
+			if (firstModification != null)
 			{
-				modificationsList.ScrollTo(firstpage, ScrollToPosition.Start, false);
+				modificationsList.ScrollTo(firstModification, ScrollToPosition.Start, false);
 			}
 		};
 	}

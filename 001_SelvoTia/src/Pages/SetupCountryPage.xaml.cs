@@ -23,11 +23,10 @@ public partial class SetupCountryPage : ContentPage
 
     private async void nextButton_Clicked(object sender, EventArgs e)
     {        
-        var lang = AppData.CurrentInfo;
-        var localService = Provider.GetService<IServerService>();
+        var serverService = Provider.GetService<IServerService>();
         // The server call is awaited before IsLanguageSet is set, so a failing request leaves the
         // flag false and setup runs again.
-        await localService.LanguageChange(AppData.CurrentLanguage);
+        await serverService.LanguageChange(AppData.CurrentLanguage);
         AppData.IsLanguageSet = true;
         await Navigation.PushAsync(new LoadDataBasePage());
     }

@@ -31,7 +31,7 @@ public partial class StartPage : ContentPage
 
     private async void startButton_Clicked(object sender, EventArgs e)
     {
-        SharedMauiLibrary.SettingsData.AppData.IsIntroShowed = true;
+        AppData.IsIntroShowed = true;
         this.logo.IsVisible = false;
         await Navigation.PushAsync(new PhonePage());
     }

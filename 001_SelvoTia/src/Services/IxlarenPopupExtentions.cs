@@ -47,7 +47,6 @@ namespace SelvoTia.Services
         public async Task<bool> DisplayYesNOPopup(string title, string message, string no = "No", string yes = "Yes")
         {
             CancellationTokenSource cts = new CancellationTokenSource();
-            CancellationToken cancellationToken = cts.Token;
 
             YesNoPopup page = new YesNoPopup(title, message, yes, no);
             page.CancellationTokenSource = cts;
@@ -56,7 +55,7 @@ namespace SelvoTia.Services
             {
                 // The delay of 1,000,000 ms is about 16.7 minutes; if the popup never cancels, the
                 // method returns page.Answer after that time.
-                await Task.Delay(1000000, cancellationToken);
+                await Task.Delay(1000000, cts.Token);
             }
             catch (Exception)
             {

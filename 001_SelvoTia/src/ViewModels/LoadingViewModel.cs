@@ -20,7 +20,7 @@ namespace SelvoTia.ViewModels
     /// <summary>
     /// Loading item that opens its detail pages on the navigation stack of the current tab.
     /// </summary>
-    public class LoadingViewModel : SharedMauiLibrary.ViewModels.ElemantViewModels.BaseLoadingViewModel
+    public class LoadingViewModel : BaseLoadingViewModel
     {
         /// <summary>
         /// Resolved on every use, so it always follows the tab selected at that moment.

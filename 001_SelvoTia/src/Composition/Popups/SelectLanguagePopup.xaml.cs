@@ -30,24 +30,24 @@ public partial class SelectLanguagePopup
     /// <summary>
     /// A new dictionary on each read; keys are shown in the list, values are saved on tap.
     /// </summary>
-    public Dictionary<string, SharedMauiLibrary.AppLogic.Enums.Language> Languages
+    public Dictionary<string, Language> Languages
     {
         get
         {
-            return new Dictionary<string, SharedMauiLibrary.AppLogic.Enums.Language>
+            return new Dictionary<string, Language>
             {
-                { "Čeština", SharedMauiLibrary.AppLogic.Enums.Language.Czech },
-                { "Deutsch", SharedMauiLibrary.AppLogic.Enums.Language.German },
-                { "English", SharedMauiLibrary.AppLogic.Enums.Language.English },
-                { "Español", SharedMauiLibrary.AppLogic.Enums.Language.Spain },
-                { "Français", SharedMauiLibrary.AppLogic.Enums.Language.French },
-                { "Italiano", SharedMauiLibrary.AppLogic.Enums.Language.Italian },
-                { "Lietuvių", SharedMauiLibrary.AppLogic.Enums.Language.Lithuanian },
-                { "Polski", SharedMauiLibrary.AppLogic.Enums.Language.Polish },
-                { "Português", SharedMauiLibrary.AppLogic.Enums.Language.Portugal },
-                { "Română", SharedMauiLibrary.AppLogic.Enums.Language.Romanian },
-                { "Slovenščina", SharedMauiLibrary.AppLogic.Enums.Language.Slovenian },
-                { "Українська", SharedMauiLibrary.AppLogic.Enums.Language.Ukrainian }
+                { "Čeština", Language.Czech },
+                { "Deutsch", Language.German },
+                { "English", Language.English },
+                { "Español", Language.Spain },
+                { "Français", Language.French },
+                { "Italiano", Language.Italian },
+                { "Lietuvių", Language.Lithuanian },
+                { "Polski", Language.Polish },
+                { "Português", Language.Portugal },
+                { "Română", Language.Romanian },
+                { "Slovenščina", Language.Slovenian },
+                { "Українська", Language.Ukrainian }
             };
         }
     }
